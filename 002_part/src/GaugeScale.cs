@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class GaugeScale : MonoBehaviour
+{
+    #region Atributos
+
+    public int minValueRange;
+    public int maxValueRange;
+
+    public float pos;
+    public float posInc;
+
+    private float _lastValue;
+    #endregion
+
+    #region Métodos
+
+    void Awake()
+    {
+        pos = 0;
+        _lastValue = 0;
+    }
+
+    void Update()
+    {
+
+        // The bar's scale is refreshed only while pos is below 60 and has changed since the last
+        // frame.
+        if (pos < 60 && pos != _lastValue)
+        {
+            transform.localScale = new Vector3(pos/60, 1, 1);
+            _lastValue = pos;
+        }
+    }
+
+    public void SetValue(float value)
+    {
+        // Maps the value onto 0 to 60. With a range of 0 to 29, a value of 14.5 gives pos 30,
+        // which is half the width.
+        pos = value * (60.0f / (maxValueRange - minValueRange));
+    }
+
+    public float GetValue()
+    {
+        return pos / (60.0f / (maxValueRange - minValueRange));
+    }
+    #endregion
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Selects how receiverLookup is read by LookupSendMessage.
+/// </summary>
+public enum LookupSendMessageReceiverType {
+	Name,
+	Tag,
+	Type,
+}
