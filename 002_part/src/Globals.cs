@@ -142,7 +142,7 @@ public class Globals : MonoBehaviour
         // Resets the time scale in case a previous scene left the game paused or slowed.
         Time.timeScale = 1f;
 
-        Random.seed = System.Environment.TickCount;
+        UnityEngine.Random.seed = System.Environment.TickCount;
 
         // Two separate sources, so an interface click never cuts off the looping music.
         currentMusicPlayer = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
