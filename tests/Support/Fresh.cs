@@ -27,8 +27,14 @@ public static class Fresh
 
     public static void Start()
     {
-        Host.Reset();
+        Restart();
         PlayerPrefs.DeleteAll();
+    }
+
+    /// <summary>A new start of the game that keeps what the last one saved.</summary>
+    public static void Restart()
+    {
+        Host.Reset();
         foreach (var pair in initialStatics) pair.Key.SetValue(null, pair.Value);
     }
 
