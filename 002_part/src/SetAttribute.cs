@@ -47,5 +47,6 @@ public class SetAttribute : MonoBehaviour {
 	}
 	
 	public virtual void SyncValue() {
+		target.SendMessage(atributeName, value, SendMessageOptions.DontRequireReceiver);
 	}
 }
