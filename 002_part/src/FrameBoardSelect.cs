@@ -71,6 +71,7 @@ public class FrameBoardSelect : MonoBehaviour
 				// board count, so the last row can be partial.
 				if (col + i * colCount + boardStart >= Globals.GetSelectedLevelBoardsCount())
 				{
+					RepositionScroll();
 					return;
 				}
 				ButtonBoard buttonBoard = UnityEngine.Object.Instantiate(this.buttonBoard) as ButtonBoard;

@@ -145,12 +145,22 @@ namespace UnityEngine
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(componentType, true);
+            if (c is MonoBehaviour) EmptySerializedArrays(c);
             c.owner = this;
             components.Add(c);
             if (InScene && activeFlag && !Host.Deferring) Host.AwakeComponent(c);
             return c;
         }
         public Component AddComponent(string className) { return AddComponent(Host.FindType(className)); }
+        /// <summary>As the engine's serializer does: a script's serialized array field is never null, but empty.</summary>
+        static void EmptySerializedArrays(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1 && !f.IsNotSerialized && !f.IsInitOnly
+                        && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.GetValue(c) == null)
+                        f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+        }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component GetComponent(Type type)
