@@ -178,6 +178,9 @@ public class ObjPin : MonoBehaviour {
         if (hit != val) {//to make it run once only
             hit = val;
             updateType();
+            Tutorial tutorial = (Tutorial)FindObjectOfType(typeof(Tutorial));
+            if (hit && tutorial != null)
+                tutorial.OnTutorialPinHit(pinType);
             
             //send message
             if (onHitMessage.Length > 0) {

@@ -21,6 +21,9 @@ public class Tutorial : MonoBehaviour {
     }
 
     public virtual void ShowTutorialScreenPin(tPinType pinType) {
+        tutorialPinDone[(int)pinType] = true;
+        if ((int)pinType < screenPin.Length && screenPin[(int)pinType] != null)
+            screenPin[(int)pinType].SetActiveRecursively(true);
     }
 
     public virtual void OnTutorialPinHit(tPinType pinType) {//called by ObjPin
