@@ -351,3 +351,91 @@ public class BoardBumperTests
         Assert.Empty(Host.exceptions);
     }
 }
+
+// J8 Aim and shoot (rest): the TopSlideMagnetic cannon, DoShowHideShoot and DoHideShoot.
+public class BoardShootFrameTests
+{
+    public BoardShootFrameTests() { Fresh.Start(); }
+
+    public class JointBreakLog : MonoBehaviour { public int breaks; public void OnJointBreak(float force) { breaks++; } }
+
+    [Fact]
+    public void MagneticCannonHangsTheBallOnTheMagnetWhileHeldSlidesAndLetsGoOnRelease()
+    {
+        BoardScene s = BoardScene.Load();
+        s.Cannon.cannonType = tCannonType.TopSlideMagnetic;
+        var magnet = new GameObject("Magnet");
+        magnet.transform.parent = s.Cannon.transform;
+        var log = magnet.AddComponent<JointBreakLog>();
+        Vector3 start = s.Cannon.transform.position;
+        Host.MouseDown(new Vector3(340, 400, 0));
+        Host.Step();
+        GameObject ball = GameObject.FindGameObjectWithTag("Ball");
+        Assert.True(Vector3.Distance(start + Vector3.down * 2f, ball.transform.position) < 1e-4f);   // made before the slide
+        Assert.Equal(Vector3.zero, ball.rigidbody.velocity);                                        // no impulse: it hangs
+        SpringJoint joint = magnet.GetComponent<SpringJoint>();
+        Assert.Same(ball.rigidbody, joint.connectedBody);
+        Assert.Equal(new Vector3(0, 0, 1), joint.anchor);
+        Assert.Equal(float.PositiveInfinity, joint.breakForce);
+        Host.MouseMove(new Vector3(140, 400, 0));
+        Host.Step(2);
+        Assert.Equal(-100f / 240f * 17.8f * 0.6f, s.Cannon.transform.position.x, 3);
+        Assert.Equal(0, log.breaks);
+        Host.MouseUp();
+        Host.Step();
+        Assert.Equal(0f, joint.breakForce);
+        Host.Step();
+        Assert.Equal(1, log.breaks);                          // the joint gave way and is gone
+        Assert.Null(magnet.GetComponent<SpringJoint>());
+        Host.MouseDown(new Vector3(240, 400, 0));             // no ball left: nothing hangs
+        Host.Step();
+        Assert.Single(GameObject.FindGameObjectsWithTag("Ball"));
+        Assert.Null(magnet.GetComponent<SpringJoint>());
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void PressOnTheBoardHidesTheFramesReleaseShowsThemAndDoHideShootSlidesItsFrameDown()
+    {
+        BoardScene s = BoardScene.Load();
+        var touch = new GameObject("BoardTouch");             // in front of the cannon area
+        touch.transform.position = new Vector3(0, 17.8f, -30);
+        touch.transform.localScale = new Vector3(40, 40, 1);
+        touch.AddComponent<BoxCollider>();
+        var showHide = touch.AddComponent<DoShowHideShoot>();
+        showHide.objBallManager = s.Balls; showHide.objCannon = s.Cannon;
+        Transform left = s.FramePowerUps.transform.Find("cmdPwrUp01"), right = s.FramePowerUps.transform.Find("cmdPwrUp02");
+        Host.RunFor(0.4f);
+        s.Balls.CollectPowerUp();
+        Assert.Equal(-2f, s.FrameShoot.transform.position.y, 2);
+        Assert.Equal(0f, s.FrameShootUp.transform.position.y, 2);
+        Assert.Equal(-20f, left.position.x, 2);               // no power-up when they were shown
+
+        Host.MouseDown(new Vector3(240, 400, 0));
+        Host.RunFor(1f);
+        Assert.Equal(-9f, s.FrameShoot.transform.position.y, 2);
+        Assert.Equal(9f, s.FrameShootUp.transform.position.y, 2);
+        Host.MouseUp();
+        Host.RunFor(0.4f);
+        Assert.Equal(-2f, s.FrameShoot.transform.position.y, 2);
+        Assert.Equal(0f, s.FrameShootUp.transform.position.y, 2);
+        Assert.Equal(-7.2f, left.position.x, 2);              // power-up buttons slide in
+        Assert.Equal(7.7f, right.position.x, 2);
+
+        var hide = new GameObject("cmdHide");
+        hide.transform.parent = s.FrameShoot.transform;
+        hide.AddComponent<DoHideShoot>().SendMessage("OnClick");
+        Host.RunFor(1.1f);
+        Assert.Equal(-6f, s.FrameShoot.transform.position.y, 2);   // 4 down from where it was
+
+        s.Shoot();                                            // no ball to throw: press and release change nothing
+        Host.RunFor(0.4f);
+        Host.MouseDown(new Vector3(240, 400, 0));
+        Host.Step();
+        Host.MouseUp();
+        Host.RunFor(0.4f);
+        Assert.Equal(-9f, s.FrameShoot.transform.position.y, 2);
+        Assert.Equal(-20f, left.position.x, 2);
+        Assert.Empty(Host.exceptions);
+    }
+}
