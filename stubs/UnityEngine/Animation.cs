@@ -14,7 +14,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; }
-        public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
     }
 
@@ -26,11 +25,9 @@ namespace UnityEngine
         public bool enabled { get { return playing; } set { playing = value; } }
         public float speed { get; set; } = 1f;
         public float time { get; set; }
-        public float weight { get; set; } = 1f;
         public int layer { get; set; }
         public WrapMode wrapMode { get; set; }
         public float length { get { return clip != null ? clip.length : 0f; } }
-        public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -49,7 +46,6 @@ namespace UnityEngine
         }
         public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
         public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
-        public int GetClipCount() { return states.Count; }
 
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -59,7 +55,6 @@ namespace UnityEngine
         public void RemoveClip(string clipName) { states.RemoveAll(s => s.name == clipName); }
 
         public bool isPlaying { get { return states.Any(s => s.playing); } }
-        public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.playing; }
 
         /// <summary>Plays the default clip (or the named one), stopping the others; one already playing goes on.</summary>
         public bool Play() { return defaultClip != null && Play(defaultClip.name); }

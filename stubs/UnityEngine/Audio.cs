@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public float length { get; set; }
         public int frequency { get; set; } = 44100;
-        public int channels { get; set; } = 2;
         public int samples { get { return (int)(length * frequency); } }
     }
 
@@ -20,7 +19,6 @@ namespace UnityEngine
         public bool loop, mute, bypassEffects, ignoreListenerVolume;
         public bool playOnAwake = true;
         public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f, panLevel = 1f;
-        public int priority = 128;
         public float time { get; set; }
         bool playing, paused;
         readonly List<float> oneShots = new List<float>();

@@ -31,7 +31,6 @@ namespace UnityEngine
         string objectName = "";
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-        public int GetInstanceID() { return id; }
         internal virtual bool IsAlive { get { return !destroyed; } }
 
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && o.IsAlive; }
@@ -50,7 +49,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t) { if (obj) Host.ScheduleDestroy(obj, Time.time + t); }
         public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
         public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (obj) Host.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -121,8 +119,6 @@ namespace UnityEngine
                 Host.RefreshObject(this);
             }
         }
-        public bool activeSelf { get { return activeFlag; } }
-        public void SetActive(bool value) { active = value; }
         public void SetActiveRecursively(bool state)
         {
             active = state;
@@ -318,7 +314,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        public bool useGUILayout = true;
 
         public static void print(object message) { Debug.Log(message); }
 
@@ -331,7 +326,6 @@ namespace UnityEngine
             return result is IEnumerator routine ? Host.StartRoutine(this, routine, methodName) : null;
         }
         public void StopCoroutine(string methodName) { Host.StopRoutines(this, methodName); }
-        public void StopAllCoroutines() { Host.StopRoutines(this, null); }
 
         public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
@@ -365,7 +359,6 @@ namespace UnityEngine
         internal bool additive;
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
 
     public static class Time
@@ -375,11 +368,9 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static float timeSinceLevelLoad { get { return time - Host.levelLoadTime; } }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float smoothDeltaTime { get { return deltaTime; } }
     }
 
     public static class Application
@@ -387,7 +378,6 @@ namespace UnityEngine
         public static int loadedLevel { get; internal set; }
         public static string loadedLevelName { get; internal set; } = "";
         public static bool isLoadingLevel { get { return Host.pendingLoads.Count > 0; } }
-        public static int levelCount { get { return Host.scenes.Count; } }
         public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return Host.isEditor; } }
         public static RuntimePlatform platform { get { return Host.platform; } }
@@ -395,7 +385,6 @@ namespace UnityEngine
         /// <summary>The engine's copy check: this stand-in never vouches for the copy.</summary>
         public static bool genuine { get { return false; } }
         public static bool genuineCheckAvailable { get { return Host.genuineCheckAvailable; } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
 
         public static void Quit() { Host.quitCount++; }
 

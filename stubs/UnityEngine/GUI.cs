@@ -140,7 +140,6 @@ namespace UnityEngine
         /// <summary>The next OnGUI pass's GUI.Button with this text (or image name) returns true, once.</summary>
         public static void ClickGUIButton(string text) { GUI.pendingClick = text; }
         /// <summary>What the last completed OnGUI pass drew (labels, boxes, buttons, windows, textures), in order.</summary>
-        public static IList<GUI.Drawn> GuiDrawn { get { return GUI.lastFrame.AsReadOnly(); } }
         /// <summary>The texts the last completed OnGUI pass drew, in order.</summary>
         public static List<string> GuiTexts { get { return GUI.lastFrame.ConvertAll(d => d.text); } }
     }

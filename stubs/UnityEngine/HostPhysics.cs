@@ -17,14 +17,8 @@ namespace UnityEngine
             SendContact("OnCollisionStay", a, b, normal, relativeVelocity, point);
         }
         /// <summary>As Contact, for a touch that ends: OnCollisionExit to both.</summary>
-        public static void ContactExit(GameObject a, GameObject b)
-        {
-            SendContact("OnCollisionExit", a, b, Vector3.zero, Vector3.zero, null);
-        }
         /// <summary>A and b overlap, one being a trigger: OnTriggerEnter(the other's collider) to both.</summary>
         public static void Trigger(GameObject a, GameObject b) { SendTrigger("OnTriggerEnter", a, b); }
-        public static void TriggerStay(GameObject a, GameObject b) { SendTrigger("OnTriggerStay", a, b); }
-        public static void TriggerExit(GameObject a, GameObject b) { SendTrigger("OnTriggerExit", a, b); }
 
         static void SendContact(string message, GameObject a, GameObject b, Vector3 normal, Vector3 relativeVelocity, Vector3? point)
         {

@@ -70,17 +70,13 @@ namespace UnityEngine
         public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
         public static bool GetButtonUp(string name) { return buttonsUp.Contains(name); }
 
-        public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && mouse[button]; }
         public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && mouse[button] && !mousePrev[button]; }
         public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && !mouse[button] && mousePrev[button]; }
 
         public static Vector3 mousePosition { get { return pointer; } }
         public static bool anyKey { get { return keys.Count > 0 || mouse.Any(m => m) || hostButtons.Count > 0; } }
         public static bool anyKeyDown { get { return keysDown.Count > 0 || Enumerable.Range(0, 3).Any(GetMouseButtonDown) || buttonsDown.Count > 0; } }
-        public static int touchCount { get { return touchList.Length; } }
         public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
-        public static Touch GetTouch(int index) { return touchList[index]; }
-        public static bool multiTouchEnabled { get; set; }
 
         static bool IsMouseKey(KeyCode key) { return key >= KeyCode.Mouse0 && key <= KeyCode.Mouse2; }
         static KeyCode KeyFromName(string name)

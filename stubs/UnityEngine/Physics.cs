@@ -16,17 +16,15 @@ namespace UnityEngine
         None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
         FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
     }
-    public enum PhysicMaterialCombine { Average = 0, Multiply = 1, Minimum = 2, Maximum = 3 }
 
     public class PhysicMaterial : Object
     {
         public float bounciness, dynamicFriction = 0.6f, staticFriction = 0.6f;
-        public PhysicMaterialCombine frictionCombine, bounceCombine;
         public PhysicMaterial() { }
         public PhysicMaterial(string name) { this.name = name; }
         internal PhysicMaterial Copy()
         {
-            return new PhysicMaterial(name + " (Instance)") { bounciness = bounciness, dynamicFriction = dynamicFriction, staticFriction = staticFriction, frictionCombine = frictionCombine, bounceCombine = bounceCombine };
+            return new PhysicMaterial(name + " (Instance)") { bounciness = bounciness, dynamicFriction = dynamicFriction, staticFriction = staticFriction };
         }
     }
 
@@ -179,8 +177,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int kIgnoreRaycastLayer = 4, kDefaultRaycastLayers = -5, kAllLayers = -1;
-        public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+        public const int DefaultRaycastLayers = -5, AllLayers = -1;
         static readonly bool[,] ignored = new bool[32, 32];
 
         static Physics() { Host.Resetting += () => Array.Clear(ignored, 0, ignored.Length); }
@@ -242,17 +239,12 @@ namespace UnityEngine
         public float angularDrag { get; set; } = 0.05f;
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public bool freezeRotation { get; set; }
-        public bool detectCollisions { get; set; } = true;
         public RigidbodyInterpolation interpolation { get; set; }
         public CollisionDetectionMode collisionDetectionMode { get; set; }
         public RigidbodyConstraints constraints { get; set; }
-        bool sleeping;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
 
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -266,36 +258,31 @@ namespace UnityEngine
                 case ForceMode.Force: velocity += force * Time.fixedDeltaTime / m; break;
                 case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
             }
-            sleeping = false;
         }
 
-        /// <summary>Stops the body until something wakes it.</summary>
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; sleeping = true; }
-        public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() { return sleeping; }
+        /// <summary>Stops the body.</summary>
+        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
     }
 
     public class Joint : Component
     {
         public Rigidbody connectedBody;
         public Vector3 anchor = Vector3.zero;
-        public Vector3 axis = Vector3.right;
-        public float breakForce = float.PositiveInfinity, breakTorque = float.PositiveInfinity;
+        public float breakForce = float.PositiveInfinity;
         bool broken;
 
         /// <summary>A break force of zero or less gives way to any pull: the joint breaks (OnJointBreak, then it is destroyed).</summary>
         internal override void EngineUpdate()
         {
-            if (broken || connectedBody == null || (breakForce > 0f && breakTorque > 0f)) return;
+            if (broken || connectedBody == null || breakForce > 0f) return;
             broken = true;
-            gameObject.SendMessage("OnJointBreak", Math.Min(breakForce, breakTorque), SendMessageOptions.DontRequireReceiver);
+            gameObject.SendMessage("OnJointBreak", breakForce, SendMessageOptions.DontRequireReceiver);
             Destroy(this);
         }
     }
 
     public class SpringJoint : Joint
     {
-        public float spring = 2f, damper = 0.2f, minDistance, maxDistance;
     }
 
     internal static class Geometry

@@ -14,7 +14,6 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f, farClipPlane = 1000f;
         public float depth;
-        public int cullingMask = -1;
         public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
         float aspectSet = -1f;
         Rect viewport = new Rect(0f, 0f, 1f, 1f);
@@ -32,15 +31,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera[] allCameras
-        {
-            get
-            {
-                var list = new List<Camera>();
-                foreach (Object o in FindObjectsOfType(typeof(Camera))) if (((Camera)o).enabled) list.Add((Camera)o);
-                return list.ToArray();
-            }
-        }
 
         /// <summary>Width over height: the viewport's in pixels unless set.</summary>
         public float aspect
@@ -48,15 +38,12 @@ namespace UnityEngine
             get { Rect p = pixelRect; return aspectSet > 0f ? aspectSet : (p.height > 0f ? p.width / p.height : 1f); }
             set { aspectSet = value; }
         }
-        public void ResetAspect() { aspectSet = -1f; }
         public Rect rect { get { return viewport; } set { viewport = value; } }
         public Rect pixelRect
         {
             get { return new Rect(viewport.x * Screen.width, viewport.y * Screen.height, viewport.width * Screen.width, viewport.height * Screen.height); }
             set { viewport = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
         }
-        public float pixelWidth { get { return pixelRect.width; } }
-        public float pixelHeight { get { return pixelRect.height; } }
 
         // Half sizes of the view at distance z in front of the camera.
         float HalfHeight(float z) { return orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
@@ -146,8 +133,6 @@ namespace UnityEngine
         bool instanced;
 
         public bool enabled { get; set; } = true;
-        public bool castShadows { get; set; } = true;
-        public bool receiveShadows { get; set; } = true;
         public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { shared = new[] { value }; instanced = false; } }
         public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); instanced = false; } }
         public Material material
@@ -174,22 +159,15 @@ namespace UnityEngine
                 return Geometry.BoxBounds(transform.position, transform.rotation, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) * 0.5f);
             }
         }
-        public bool isVisible { get { return enabled && gameObject.active; } }
     }
 
     public class MeshRenderer : Renderer { }
 
     public class Mesh : Object
     {
-        Vector3[] verts = new Vector3[0];
         Vector2[] uvs = new Vector2[0];
-        int[] tris = new int[0];
-        public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
         public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = (Vector2[])value.Clone(); } }
-        public int[] triangles { get { return (int[])tris.Clone(); } set { tris = (int[])value.Clone(); } }
-        public int vertexCount { get { return verts.Length; } }
-        public void Clear() { verts = new Vector3[0]; uvs = new Vector2[0]; tris = new int[0]; }
-        internal Mesh Copy() { return new Mesh { name = name + " Instance", verts = verts, uvs = uvs, tris = tris }; }
+        internal Mesh Copy() { return new Mesh { name = name + " Instance", uvs = uvs }; }
     }
 
     /// <summary>mesh is this filter's own copy of sharedMesh (an empty mesh when there is none), made on first use.</summary>
@@ -212,19 +190,11 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text = "";
-        public float characterSize = 1f;
-        public int fontSize;
     }
 
-    /// <summary>Counts particles only (nothing is drawn or simulated).</summary>
+    /// <summary>Nothing is drawn or simulated: a data holder.</summary>
     public class ParticleEmitter : Component
     {
         public bool enabled { get; set; } = true;
-        public bool emit = true;
-        public float minEmission = 50f, maxEmission = 50f;
-        public int particleCount { get; private set; }
-        public void Emit() { Emit((int)Math.Round(Random.Range(minEmission, maxEmission))); }
-        public void Emit(int count) { particleCount += Math.Max(0, count); }
-        public void ClearParticles() { particleCount = 0; }
     }
 }

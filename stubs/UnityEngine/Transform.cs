@@ -41,7 +41,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
-        public bool IsChildOf(Transform other) { for (Transform t = this; t != null; t = t.parentTransform) if (t == other) return true; return false; }
         public void DetachChildren() { foreach (Transform child in new List<Transform>(children)) child.parent = null; }
 
         /// <summary>Finds a child by name, or by a path "a/b", inactive children included.</summary>
@@ -57,7 +56,6 @@ namespace UnityEngine
             }
             return current;
         }
-        public Transform FindChild(string name) { return Find(name); }
 
         public Vector3 position
         {
@@ -114,7 +112,6 @@ namespace UnityEngine
         }
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
         public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-        public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
         public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
         public void Rotate(Vector3 eulerAngles, Space relativeTo)
