@@ -178,8 +178,8 @@ public class ObjPin : MonoBehaviour {
         if (hit != val) {//to make it run once only
             hit = val;
             updateType();
-            Tutorial tutorial = (Tutorial)FindObjectOfType(typeof(Tutorial));
-            if (hit && tutorial != null)
+            Tutorial tutorial = hit ? (Tutorial)FindObjectOfType(typeof(Tutorial)) : null;
+            if (tutorial != null)
                 tutorial.OnTutorialPinHit(pinType);
             
             //send message
