@@ -79,7 +79,7 @@ public class Attributes_Label : MonoBehaviour
 	void OnEnable()
 	{
 		// Shown again after a language change it missed while hidden.
-		if (mForced && mAppliedLanguage != null && Localization.instance.currentLanguage != mAppliedLanguage)
+		if (mAppliedLanguage != null && Localization.instance.currentLanguage != mAppliedLanguage)
 			Relocalize();
 	}
 

@@ -1,13 +1,10 @@
 // Stand-in for the NGUI plug-in's Localization (and UILocalize): small working replacement written from its
 // callers. Not the real plug-in.
-// The language files are plain "key = value" text files, one per language, named <Language>.txt. They are read
-// from the folder named by the environment variable GAME_LOCALIZATION_DIR, or else from the first
-// "002_part/Localization" (or "Localization") folder found walking up from the working folder, from the
-// folder of the running assembly, or from this source file's folder at build time (the repository).
+// The language files are plain "key = value" text files, one per language, named <Language>.txt, read from the
+// folder "Localization" beside the running program (the game's build copies 002_part/Localization there).
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -27,8 +24,6 @@ namespace UnityEngine
 /// <summary>The one localization component: holds the languages and the current one's texts.</summary>
 public class Localization : MonoBehaviour
 {
-	public const string FolderVariable = "GAME_LOCALIZATION_DIR";
-
 	private static Localization mInst;
 
 	/// <summary>Language chosen when the component wakes (the first language when this one is missing).</summary>
@@ -42,9 +37,6 @@ public class Localization : MonoBehaviour
 
 	/// <summary>The localization that woke up; null when none.</summary>
 	public static Localization instance { get { return mInst == null ? null : mInst; } }
-
-	/// <summary>The existing instance, without creating one (null when none).</summary>
-	internal static Localization existing { get { return mInst == null ? null : mInst; } }
 
 	/// <summary>The language files (name = language). Loaded from the language folder when none were set.</summary>
 	public TextAsset[] languages
@@ -101,7 +93,7 @@ public class Localization : MonoBehaviour
 
 	private void EnsureLoaded()
 	{
-		if (mLanguages == null || mLanguages.Length == 0) mLanguages = LoadLanguageFiles(null);
+		if (mLanguages == null || mLanguages.Length == 0) mLanguages = LoadLanguageFiles();
 		if (mDictionary == null && mLanguages.Length > 0)
 		{
 			if (!Load(startingLanguage)) Load(mLanguages[0].name);
@@ -154,11 +146,11 @@ public class Localization : MonoBehaviour
 		return dict;
 	}
 
-	/// <summary>Every <Language>.txt in the folder (null: the language folder), sorted by name.</summary>
-	public static TextAsset[] LoadLanguageFiles(string folder)
+	/// <summary>Every <Language>.txt in the folder "Localization" beside the running program, sorted by name.</summary>
+	static TextAsset[] LoadLanguageFiles()
 	{
-		if (folder == null) folder = FindLanguageFolder();
-		if (folder == null || !Directory.Exists(folder)) return new TextAsset[0];
+		string folder = Path.Combine(AppContext.BaseDirectory, "Localization");
+		if (!Directory.Exists(folder)) return new TextAsset[0];
 		string[] files = Directory.GetFiles(folder, "*.txt");
 		System.Array.Sort(files, StringComparer.Ordinal);
 		var list = new List<TextAsset>();
@@ -166,59 +158,15 @@ public class Localization : MonoBehaviour
 			list.Add(new TextAsset(Path.GetFileNameWithoutExtension(f), File.ReadAllText(f)));
 		return list.ToArray();
 	}
-
-	/// <summary>GAME_LOCALIZATION_DIR, or the first 002_part/Localization (or Localization) folder found
-	/// walking up from the working folder, then from the assembly's folder, then from this source file's
-	/// folder as it was when built (the repository); null when none.</summary>
-	public static string FindLanguageFolder()
-	{
-		string env = Environment.GetEnvironmentVariable(FolderVariable);
-		if (!string.IsNullOrEmpty(env)) return env;
-		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory, SourceFolder() })
-		{
-			if (string.IsNullOrEmpty(start) || !Directory.Exists(start)) continue;
-			for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
-			{
-				string candidate = Path.Combine(dir.FullName, "002_part", "Localization");
-				if (Directory.Exists(candidate)) return candidate;
-				candidate = Path.Combine(dir.FullName, "Localization");
-				if (Directory.Exists(candidate)) return candidate;
-			}
-		}
-		return null;
-	}
-
-	private static string SourceFolder([CallerFilePath] string path = "")
-	{
-		return string.IsNullOrEmpty(path) ? null : Path.GetDirectoryName(path);
-	}
 }
 
-/// <summary>Gives its object's label the text of key, at Start, when enabled again and on every language change.</summary>
+/// <summary>The key of its object's label. At Start it asks the label (the game's Attributes_Label answers
+/// "Relocalize", and itself follows language changes) to show the key's text.</summary>
 public class UILocalize : MonoBehaviour
 {
 	public string key;
-	private bool mStarted;
 
 	void Start()
-	{
-		mStarted = true;
-		Localize();
-	}
-
-	void OnEnable()
-	{
-		if (mStarted) Localize();
-	}
-
-	void OnLocalize(Localization loc)
-	{
-		Localize();
-	}
-
-	/// <summary>Asks the object's label (the game's Attributes_Label answers "Relocalize") to localize itself:
-	/// with the arguments a script forced on it, else with this key.</summary>
-	public void Localize()
 	{
 		gameObject.SendMessage("Relocalize", SendMessageOptions.DontRequireReceiver);
 	}
