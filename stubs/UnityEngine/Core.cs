@@ -69,11 +69,17 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
             }
-            Array result = Array.CreateInstance(type, found.Count);
-            for (int i = 0; i < found.Count; i++) result.SetValue(found[i], i);
-            return (Object[])result;
+            return (Object[])TypedArray(type, found);
         }
         public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
+
+        /// <summary>An array of the asked type, as the engine returns them (so a script may cast it).</summary>
+        internal static Array TypedArray(Type type, ICollection items)
+        {
+            Array result = Array.CreateInstance(type, items.Count);
+            items.CopyTo(result, 0);
+            return result;
+        }
     }
 
     public sealed class GameObject : Object
@@ -186,9 +192,7 @@ namespace UnityEngine
         {
             var found = new List<Component>();
             CollectInChildren(type, includeInactive, found);
-            Array result = Array.CreateInstance(type, found.Count);
-            for (int i = 0; i < found.Count; i++) result.SetValue(found[i], i);
-            return result as Component[] ?? found.ToArray();
+            return TypedArray(type, found) as Component[] ?? found.ToArray();
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
