@@ -19,6 +19,7 @@ public class BootTests
         }
         Assert.Equal(18, scene.gauge.maxValueRange);
         Assert.Equal(new float[] { 0, 3, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18 }, gaugeSteps);
+        Assert.Equal(1f, scene.gauge.transform.localScale.x);                // loading ended: the bar is full
         Assert.Equal(3, PlayerPrefs.GetInt("GameSavedVersion"));
         Assert.Equal(1, PlayerPrefs.GetInt("SoundEnabled"));
         Assert.Equal(1, PlayerPrefs.GetInt("BUnlck_0_0"));

@@ -24,11 +24,11 @@ public class GaugeScale : MonoBehaviour
     void Update()
     {
 
-        // The bar's scale is refreshed only while pos is below 60 and has changed since the last
-        // frame.
-        if (pos < 60 && pos != _lastValue)
+        // The bar's scale is refreshed whenever pos has changed since the last frame, up to and
+        // including full (pos 60) and never past it.
+        if (pos != _lastValue)
         {
-            transform.localScale = new Vector3(pos/60, 1, 1);
+            transform.localScale = new Vector3(Mathf.Min(pos, 60)/60, 1, 1);
             _lastValue = pos;
         }
     }
