@@ -219,10 +219,12 @@ public class BoardPinTests
         Assert.DoesNotContain(s.Pins, p => p.GetComponent<ObjPin>().getHit());
     }
 
+    public class GhostLog : MonoBehaviour { public int ghosts; void OnPinGhost() { ghosts++; } }
+
     [Fact]
     public void ABallRestingOnAHitPinGhostsIt()
     {
-        BoardScene s = BoardScene.Load();
+        BoardScene s = BoardScene.Load(o => o.SinglePlanePath = true);
         GameObject ball = s.Shoot();
         var pins = s.PinsOf(tPinType.Common);
         s.Rest(pins[0], ball);                                 // not hit yet: stays solid
@@ -238,6 +240,15 @@ public class BoardPinTests
         Assert.False(pins[2].collider.isTrigger);
         Host.ContactStay(pins[2], ball, Vector3.up, Vector3.up);
         Assert.True(pins[2].collider.isTrigger);
+
+        // A path pin with the single-plane look (no per-type face) ghosts the same way.
+        GameObject plane = s.Board.transform.Find("PinsPath").GetComponentInChildren<ObjPin>().gameObject;
+        Assert.NotNull(plane.transform.Find("face/PlaneBack"));
+        GhostLog log = plane.AddComponent<GhostLog>();
+        s.Hit(plane, ball);
+        s.Rest(plane, ball);
+        Assert.True(plane.collider.isTrigger);
+        Assert.Equal(1, log.ghosts);
         Assert.Empty(Host.exceptions);
     }
 

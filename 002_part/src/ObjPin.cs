@@ -158,9 +158,8 @@ public class ObjPin : MonoBehaviour {
         
         gameObject.transform.Translate(0, 0, 0.65f);
         gameObject.transform.localScale = new Vector3(0.35f, 0.35f, 0.35f);
-        // Uses currentFace, which is set only by the obsolete-shading path in updateType;
-        // otherwise it may be null.
-        DoFlipCoin rotateScript = (DoFlipCoin)currentFace.gameObject.GetComponent(typeof(DoFlipCoin));
+        // currentFace is set only by the face-per-type look in updateType; the single-plane look has none.
+        DoFlipCoin rotateScript = currentFace == null ? null : (DoFlipCoin)currentFace.gameObject.GetComponent(typeof(DoFlipCoin));
         if (rotateScript != null) {
             rotateScript.gameObject.transform.rotation = Quaternion.identity;
             

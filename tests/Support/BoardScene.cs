@@ -21,7 +21,9 @@ public class BoardScene
         public int Rows = 2, Cols = 4, Circle = 4, Path = 3;   // pins: 4+3 (odd row) + 4 + 3 = 14
         public int Target = 2, Multiplier = 1, Special = 1, Bonus = 1;
         public int Board = 0;
+        public int ScoreRemainBall = 2000;      // GlobalsValues.scoreRemainBall: each round left at the end
         public bool Tutorial;
+        public bool SinglePlanePath;            // the path's pins use the newer look: one "face/PlaneBack"
         public float PathAnimLength = 0.5f;
         public Action<GameObject> ExtraBoard;   // more board-scene objects (under "Board")
         public Action<BoardScene> ExtraGame;    // more game-scene objects, inside the scene build
@@ -99,7 +101,7 @@ public class BoardScene
             v.scoreForEveryHit = 1;
             v.scoreValue = (int[])ScoreValue.Clone();
             v.scorePotMultiplier = new[] { 1, 2, 0 };
-            v.scoreRemainBall = 2000;
+            v.scoreRemainBall = Opt.ScoreRemainBall;
             v.pinMat = colors.Select((c, i) => Mat("pin" + i, c)).ToArray();
             v.pinMatHit = colors.Select((c, i) => Mat("pinHit" + i, c * 0.5f)).ToArray();
             v.pinPhysMat = colors.Select((c, i) => new PhysicMaterial("pinPhys" + i)).ToArray();
@@ -223,20 +225,7 @@ public class BoardScene
         GameObject back = Obj("boardback", Obj("BoardBackground", Board.transform).transform);
         With<MeshRenderer>(back);
 
-        // The pin prefab, shaded the older way: per-type faces (normal half, then hit half) and a PlaneBack.
-        PinTemplate = Host.NewTemplate("Pin");
-        Obj("PlaneBack", PinTemplate.transform).AddComponent<MeshRenderer>();
-        int types = Enum.GetNames(typeof(tPinType)).Length;
-        var faces = new Transform[types * 2];
-        for (int i = 0; i < faces.Length; i++) { faces[i] = Obj("face" + i, PinTemplate.transform).transform; faces[i].gameObject.AddComponent<MeshRenderer>(); }
-        With<SphereCollider>(PinTemplate).radius = 0.5f;
-        With<ObjPin>(PinTemplate, p =>
-        {
-            p.faces = faces; p.onHitMessage = new ObjMessage[0];
-            p.colors = new[] { Color.gray, Color.white, Color.yellow, Color.red, Color.blue, Color.green };
-        });
-        With<FlagPinAtCollision>(PinTemplate);
-        With<PinFX>(PinTemplate);
+        PinTemplate = NewPinTemplate("Pin", false);
 
         With<PinsMakeRect>(Obj("PinsRect", Board.transform, 0, 20), m =>
         { m.numRows = Opt.Rows; m.numCols = Opt.Cols; m.size = new Vector2(8, 4); m.pinTemplate = PinTemplate; m.indexDisablePinCreation = new int[0]; });
@@ -244,10 +233,32 @@ public class BoardScene
         { m.radius = 3; m.numberOfObjects = Opt.Circle; m.pinTemplate = PinTemplate; m.indexDisablePinCreation = new int[0]; });
         GameObject path = Obj("PinsPath", Board.transform, 0, 6);
         With<CRSpline>(path, c => c.pts = new[] { new Vector3(-6, 6, 0), new Vector3(0, 4, 0), new Vector3(6, 6, 0) });
-        With<PinsMakeObjPath>(path, m => { m.fillTemplate = PinTemplate; m.numMiddleObjects = Opt.Path - 2; });
+        With<PinsMakeObjPath>(path, m => { m.fillTemplate = Opt.SinglePlanePath ? NewPinTemplate("PinPlane", true) : PinTemplate; m.numMiddleObjects = Opt.Path - 2; });
         Opt.ExtraBoard?.Invoke(Board);
         With<FlagNewPins>(Obj("FlagNewPins", Board.transform), f =>
         { f.maxTarget = Opt.Target; f.maxMultiplier = Opt.Multiplier; f.maxSpecial = Opt.Special; f.maxBonus = Opt.Bonus; });
+    }
+
+    /// <summary>
+    /// The pin prefab: per-type faces (normal half, then hit half) and a PlaneBack, which the older
+    /// look shows per type; with singlePlane the PlaneBack sits under "face" and is tinted instead.
+    /// </summary>
+    static GameObject NewPinTemplate(string name, bool singlePlane)
+    {
+        GameObject pin = Host.NewTemplate(name);
+        Obj("PlaneBack", singlePlane ? Obj("face", pin.transform).transform : pin.transform).AddComponent<MeshRenderer>();
+        int types = Enum.GetNames(typeof(tPinType)).Length;
+        var faces = new Transform[types * 2];
+        for (int i = 0; i < faces.Length; i++) { faces[i] = Obj("face" + i, pin.transform).transform; faces[i].gameObject.AddComponent<MeshRenderer>(); }
+        With<SphereCollider>(pin).radius = 0.5f;
+        With<ObjPin>(pin, p =>
+        {
+            p.faces = faces; p.onHitMessage = new ObjMessage[0];
+            p.colors = new[] { Color.gray, Color.white, Color.yellow, Color.red, Color.blue, Color.green };
+        });
+        With<FlagPinAtCollision>(pin);
+        With<PinFX>(pin);
+        return pin;
     }
 
     /// <summary>Presses the game's shoot button (DoShoot, as NGUI's OnClick would); the new ball or null.</summary>
