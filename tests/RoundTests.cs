@@ -178,17 +178,17 @@ public class RoundBoardEndTests
     [Fact]
     public void AllGoldHitAddsTheRoundsLeftSavesTheRecordsAndAdvancesToTheNextBoard()
     {
-        RoundScene r = RoundScene.Load();
+        RoundScene r = RoundScene.Load(o => o.ScoreRemainBall = 2500);
         HitAllGold(r);                                               // pot 100 + 1 + 100, doubled
         Assert.True(r.Finish.IsShowingScores());
-        var expected = new[] { "2/2", "0/1", "0/1", "0/1", "0/9", "20000", "402", "20402", "14.3%" };
+        var expected = new[] { "2/2", "0/1", "0/1", "0/1", "0/9", "25000", "402", "25402", "14.3%" };
         Assert.Equal(expected, RoundScene.ReportLabels.Select(n => r.Report[n].text).ToArray());
         Assert.True(r.NewRecord.active);
         Assert.True(r.Advance.active);
         Assert.True(r.Finish.transform.Find("medal").gameObject.active);
         Assert.False(r.BackToGame.active);
         Assert.False(r.Finish.transform.Find("Labels/lblTitlePause").gameObject.active);
-        Assert.Equal(20402, PlayerPrefs.GetInt("BHScr_0"));
+        Assert.Equal(25402, PlayerPrefs.GetInt("BHScr_0"));
         Assert.Equal(1, PlayerPrefs.GetInt("BLBU_0"));
         Assert.Equal(14, PlayerPrefs.GetInt("BHP_0"));
         Assert.Equal(1, PlayerPrefs.GetInt("BX.TW_0"));

@@ -931,9 +931,9 @@ public class BallManager : MonoBehaviour
         // The mantra flag is true only when exactly one regular round has been used.
         bool mantra = (numRounds == (maxRounds-1));
             AchievementsManager.ProcessAchievementsEndBoard(mantra);
-        // Each round left, extra ones included, is worth 2000. For example, 3 rounds left add
-        // 6000.
-        remainBallsScore = (numRounds + numRoundsExtra)*2000;
+        // Each round left, extra ones included, is worth Globals.scoreRemainBall. For example, at 2000
+        // 3 rounds left add 6000.
+        remainBallsScore = (numRounds + numRoundsExtra)*Globals.scoreRemainBall;
         AddToScoreRawValue(remainBallsScore);
         finishScreen.DoFinalReport(score, (maxRounds - numRounds) + 1, stars);
       }
