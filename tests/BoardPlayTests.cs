@@ -219,8 +219,6 @@ public class BoardPinTests
         Assert.DoesNotContain(s.Pins, p => p.GetComponent<ObjPin>().getHit());
     }
 
-    public class GhostLog : MonoBehaviour { public int ghosts; void OnPinGhost() { ghosts++; } }
-
     [Fact]
     public void ABallRestingOnAHitPinGhostsIt()
     {
@@ -244,11 +242,11 @@ public class BoardPinTests
         // A path pin with the single-plane look (no per-type face) ghosts the same way.
         GameObject plane = s.Board.transform.Find("PinsPath").GetComponentInChildren<ObjPin>().gameObject;
         Assert.NotNull(plane.transform.Find("face/PlaneBack"));
-        GhostLog log = plane.AddComponent<GhostLog>();
+        Probe log = plane.AddComponent<Probe>();
         s.Hit(plane, ball);
         s.Rest(plane, ball);
         Assert.True(plane.collider.isTrigger);
-        Assert.Equal(1, log.ghosts);
+        Assert.Equal(new[] { "OnPinGhost" }, log.got);
         Assert.Empty(Host.exceptions);
     }
 

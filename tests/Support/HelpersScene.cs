@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>Records the messages the helper scripts send to it.</summary>
+/// <summary>Records the messages the game's scripts send to it.</summary>
 public class Probe : MonoBehaviour
 {
     public List<string> got = new List<string>();
@@ -11,6 +11,7 @@ public class Probe : MonoBehaviour
     void OnKeyPressed() { got.Add("OnKeyPressed"); }
     void OnGameMessage(UnityScript.Lang.Array p) { got.Add("OnGameMessage"); last = p; }
     void Hit(object v) { got.Add("Hit"); last = v; }
+    void OnPinGhost() { got.Add("OnPinGhost"); }
 }
 
 /// <summary>Small scenes for the tutorial, input, ad and visual helper tests.</summary>
