@@ -311,7 +311,7 @@ public class BoardBumperTests
         Renderer cover = bumper.bumperCover.renderer;
         Assert.True(cover.material.color.g < 0.95f);            // lit towards the blink colour
         Assert.True(bumper.GetComponent<AudioSource>().isPlaying);
-        Host.RunFor(0.7f);                                      // 12 steps of 0.05 s, each lowering by a frame's dt / 0.2
+        Host.RunFor(0.7f);                                      // the 0.2 s fade and the sound both over
         Assert.Equal(Color.white, cover.material.color);
         Assert.False(bumper.GetComponent<AudioSource>().isPlaying);
 

@@ -38,6 +38,9 @@ public class HelpersAdsTests
         GameObject.Find("AdMgr").SendMessage("OnApplicationPause", false);   // resumed
         Assert.True(AdMgr.last.adsEnabled);
         Assert.Equal(2, AdMgr.last.enableCount);
+        AdMgr shared = AdMgr.last;
+        Scene();                                                    // the scene loaded again: its duplicate goes
+        Assert.Same(shared, AdMgr.last);
         Assert.Empty(Host.exceptions);
     }
 

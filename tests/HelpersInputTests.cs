@@ -122,6 +122,22 @@ public class HelpersInputTests
         dispatch.SendMessage("OnDrag", new Vector2(0, 0.5f));       // 5.5 px in all
         dispatch.SendMessage("OnClick");
         Assert.Equal(new[] { "OnStartClick", "OnClick", "OnStartClick" }, probe.got);
+        var self = dispatch.gameObject.AddComponent<Probe>();       // a target on the button itself, no click message
+        dispatch.customMessageTarget = new[] { new BaboonSendMessage { target = dispatch.gameObject, messageOnClick = "", messageOnStartClick = "" } };
+        dispatch.SendMessage("OnPress", true);
+        dispatch.SendMessage("OnClick");
+        Assert.Equal(new[] { "OnStartClick", "OnClick" }, self.got);   // the click is not sent back to itself
+    }
+
+    [Fact]
+    public void Read_once_keys_report_once_a_frame_mouse_buttons_included()
+    {
+        HelpersScene.Obj<InputRedir>("InputRedir");
+        Host.MouseDown(OffButton); Host.Step();                    // held over the frames below
+        Assert.True(InputRedir.GetKeyOnce(KeyCode.Mouse0));
+        Assert.False(InputRedir.GetKeyOnce(KeyCode.Mouse0));       // a second reader in the same frame
+        Host.Step();
+        Assert.True(InputRedir.GetKeyOnce(KeyCode.Mouse0));        // cleared at the frame's end
     }
 
     [Fact]
@@ -146,5 +162,6 @@ public class HelpersInputTests
         Assert.True(a.gameObject.active);
         new LookupSendMessage { receiverLookup = "Nobody", message = "Hit" }.SendMessage();   // no such name: nothing sent
         Assert.Single(a.got, "Hit");
+        Assert.Null(BaboonUtils.GetType("Nowhere.Pot"));           // no such assembly: null, as for any unknown type
     }
 }

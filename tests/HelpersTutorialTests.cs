@@ -93,6 +93,22 @@ public class HelpersTutorialTests
         wait.SendMessage("DoWaitForEndRound");
         Host.Step(2);
         Assert.Equal(2, target.got.Count);
+        wait.SendMessage("DoWaitForEndRound");
+        wait.gameObject.active = false;                // stopped mid-wait
+        wait.gameObject.active = true;
+        wait.SendMessage("DoWaitForEndRound");
+        Host.Step(2);
+        Assert.Equal(3, target.got.Count);
+        Globals.selectedBoardMaxPins = new[] { 0, 0, 1, 0, 0, 0 };
+        Globals.selectedBoardHittedPins = new int[6];
+        var gold = HelpersScene.Obj<TutorialDoWaitForGoldenCoins>("Gold");
+        gold.messageTarget = new[] { target.gameObject }; gold.waitForEndRound = false;
+        Host.Step();
+        gold.gameObject.active = false;                // stopped mid-wait, started again by OnEnable
+        gold.gameObject.active = true;
+        Globals.selectedBoardHittedPins[2] = 1;
+        Host.Step(2);
+        Assert.Equal(4, target.got.Count);
     }
 
     [Fact]
@@ -123,5 +139,12 @@ public class HelpersTutorialTests
         attach.enabled = true;                         // the control found before is used again
         Host.Step();
         Assert.Same(control.transform, arrow.transform.parent);
+        attach.detachOnDisable = false;                // attached again without a detach between
+        attach.enabled = false; attach.enabled = true;
+        Host.Step();
+        attach.SendMessage("DoDetach");
+        Assert.Same(holder.transform, arrow.transform.parent);
+        Assert.Same(holder.transform, hand.transform.parent);
+        Assert.Equal(new Vector3(1, 1, 0), arrow.transform.position);
     }
 }

@@ -29,6 +29,9 @@ public class HelpersVisualTests
                 gauge.maxValueRange = 30;
                 gauge.SendMessage("SetValue", 15f); Host.Step();
                 Assert.Equal(new Vector3(0.5f, 1, 1), gauge.transform.localScale);
+                gauge.minValueRange = 10; gauge.maxValueRange = 40;
+                gauge.SendMessage("SetValue", 10f); Host.Step();
+                Assert.Equal(0f, gauge.transform.localScale.x);           // the range's minimum is empty
                 GameObject balls = Go("Balls", new Vector3(0, 10, 0)), more = Go("More"), cap = Go("Cap");
                 balls.transform.localScale = new Vector3(0.5f, 0.5f, 1);
                 balls.AddComponent<MeshRenderer>();
@@ -91,7 +94,7 @@ public class HelpersVisualTests
                 Assert.Equal(new Vector3(1, 2, 3), follow.transform.position);
                 Assert.True(follow.transform.forward == Vector3.right);
                 Assert.Equal(new Vector3(4, 5, 0), flat.transform.position);
-                Assert.Equal(new[] { new Vector2(2, 1), new Vector2(4, 4) }, mesh.mesh.uv);   // x scale on both, each frame
+                Assert.Equal(new[] { new Vector2(1, 0.75f), new Vector2(2, 3) }, mesh.mesh.uv);   // each axis its own scale, not compounded
                 GameObject board = Go("Board");
                 var shadows = new Transform[2];
                 for (int i = 0; i < 2; i++)

@@ -78,6 +78,12 @@ public class MenuChapterTests
         Assert.False(tiles[1].objCmdStats.active);
         Assert.Equal("Bonus", tiles[2].objTextLevel.text);
         Assert.Equal("2/2", tiles[2].objTextBoard.text);
+        tiles[3].iconMaterial = new Material[0];                   // a won chapter whose tile has no icons
+        Globals.GetBoardExtraStats(3, 2).timesWin = 1;
+        tiles[3].SetLocked(true);
+        Assert.True(tiles[3].objCmdStats.active);
+        Assert.Equal("-/3", tiles[3].objTextBoard.text);
+        Assert.True(tiles[3].objLock.active);
 
         MenuScene.Click(tiles[0].gameObject);
         Assert.Equal("3_BoardSelect", Application.loadedLevelName);
@@ -216,6 +222,11 @@ public class MenuBoardSelectTests
         Assert.Equal("", Application.loadedLevelName);
         Assert.Equal(0, Globals.GetSelectedBoard());
         Assert.False(MenuScene.Sound(globals).isPlaying);
+        MenuScene.Button(frame, 2).objCmdSelect.SendMessage("OnClick");   // a click that reaches the command itself
+        Assert.Equal(0, Globals.GetSelectedBoard());
+        Globals.SetSelectedBoard(2);                                        // a locked board selected before
+        MenuScene.Click(MenuScene.Button(frame, 0).objCmdSelect);
+        Assert.Equal("4_2D Game", Application.loadedLevelName);
     }
 }
 

@@ -51,6 +51,19 @@ public class RoundPotTests
     }
 
     [Fact]
+    public void ACueSetBeforeTheBallManagerIsFoundIsShown()
+    {
+        GameObject cue = new GameObject("Cue0"), marks = new GameObject("Marcadores"), bottom = new GameObject("BottomPrizes");
+        marks.transform.parent = cue.transform; bottom.transform.parent = marks.transform;
+        new GameObject("Prizes").transform.parent = bottom.transform;
+        var manager = new GameObject("CueManager").AddComponent<CueManager>();
+        manager.cue = new[] { cue };
+        manager.SetCue(0);
+        Assert.Equal(0, manager.cueIndex);
+        Assert.True(cue.active);
+    }
+
+    [Fact]
     public void ExtraBallPotGivesALaunchButScoresOnceTheLevelIsFinished()
     {
         RoundScene r = RoundScene.Load(o => o.Target = 1);
@@ -280,6 +293,10 @@ public class RoundPauseTests
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("3_BoardSelect", Application.loadedLevelName);
         Assert.Null(GameObject.Find("GameManager"));
+        leave = new GameObject("cmdLeave").AddComponent<DoLoadLevelCleanup>();   // a scene with no GameManager
+        leave.levelToLoad = "2_MainMenu";
+        leave.SendMessage("OnClick");
+        Assert.Equal("2_MainMenu", Application.loadedLevelName);
         Assert.Empty(Host.exceptions);
     }
 

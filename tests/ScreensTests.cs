@@ -392,7 +392,7 @@ public class ScreensLanguageTests
         ScreensScene.Globals();
         Attributes_Label quit = null, version = null;
         Transform row = null, target = null;
-        AlignToGUIObject aligned = null;
+        AlignToGUIObject aligned = null, badge = null;
         GameObject button = null;
         Host.Build(() =>
         {
@@ -407,6 +407,11 @@ public class ScreensLanguageTests
             aligned = ScreensScene.Label("txtAligned", "Text_PowerUp").gameObject.AddComponent<AlignToGUIObject>();
             aligned.alignTo = target.gameObject;
             aligned.offset = new Vector3(1f, 0f, 0f);
+            badge = ScreensScene.Label("txtBadge", "Text_Quit").gameObject.AddComponent<AlignToGUIObject>();
+            badge.gameObject.AddComponent<MeshRenderer>();
+            badge.transform.localScale = new Vector3(2f, 2f, 2f);
+            badge.alignTo = target.gameObject;
+            badge.alignMyBounds = tAlignType.Left;
             button = new GameObject("cmdPortuguese");
             button.AddComponent<ChangeLanguage>().language = "Portuguese";
         });
@@ -422,6 +427,7 @@ public class ScreensLanguageTests
         Assert.Equal("Versão 1.0.248", version.text);
         Assert.Equal("PODER EXTRA!", aligned.GetComponent<Attributes_Label>().text);
         Assert.Equal(new Vector3(11f, 20f, 0f), aligned.transform.position);   // OnLocalizeDone
+        Assert.Equal(new Vector3(11f, 20f, 0f), badge.transform.position);     // its own left edge on the target
         Assert.Equal(new Vector3(5f, 5f, 0f), row.localPosition);
         Host.Step();
         Assert.Equal(0f, row.localPosition.x);                                  // a frame later

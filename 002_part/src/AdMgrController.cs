@@ -29,10 +29,12 @@ public class AdMgrController : MonoBehaviour
             DontDestroyOnLoad(this);
 		}
 		else
+		{
             Destroy(gameObject);
+            // A duplicate being destroyed leaves the shared AdMgr alone.
+            return;
+		}
 
-        // This still runs on a duplicate that is being destroyed, because Destroy takes effect at
-        // the end of the frame, so a new AdMgr replaces the shared one.
         if (isAdControllerOn &&
             enabled == bDoOnEnable && gameObject.active == bDoOnEnable)
         {

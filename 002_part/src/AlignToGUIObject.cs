@@ -29,10 +29,12 @@ public class AlignToGUIObject : MonoBehaviour {
 
          var newMybounds = new Bounds ();
          // Our own bounds are only needed when alignMyBounds picks an anchor on this object; they
-         // are relative to our transform.
+         // are relative to our transform, so a renderer's world bounds are brought into it.
          if( alignMyBounds != tAlignType.None )
-            if( GetComponent<Renderer>() != null )
-               newMybounds = GetComponent<Renderer>().bounds;
+            if( GetComponent<Renderer>() != null ) {
+               newMybounds = new Bounds( transform.InverseTransformPoint( GetComponent<Renderer>().bounds.min ), Vector3.zero );
+               newMybounds.Encapsulate( transform.InverseTransformPoint( GetComponent<Renderer>().bounds.max ) );
+            }
             else
                newMybounds = NGUIMath.CalculateRelativeWidgetBounds(transform);
 

@@ -64,12 +64,12 @@ public class BaboonUtils : MonoBehaviour {
 			return getType;
 		}
 
-		// For "Foo.Bar" this loads assembly "Foo"; Assembly.Load throws rather than returning null
-		// if it cannot be found.
+		// For "Foo.Bar" this loads assembly "Foo"; an assembly that cannot be found gives null.
 		int dotLoc = TypeName.IndexOf ( "." );	
 		if ( dotLoc != -1 ) {
 			String sAssemblyName = TypeName.Substring(0, dotLoc);
-			Assembly getAssembly = Assembly.Load(sAssemblyName);
+			Assembly getAssembly = null;
+			try { getAssembly = Assembly.Load(sAssemblyName); } catch (System.IO.FileNotFoundException) { }
 			if (getAssembly != null) {
 				return getAssembly.GetType(TypeName);
 			}

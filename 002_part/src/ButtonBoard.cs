@@ -73,6 +73,7 @@ public class ButtonBoard : MonoBehaviour
 		//----- rounds
 		if (tutorial==false) {
 			// A zero in either bound means the range is unknown, so both show as "--".
+			objTextRounds.gameObject.SetActiveRecursively(true);
 			if (roundsLow!=0 && roundsHigh!=0) {
 				objTextRounds.ForceLocalize(null, roundsLow.ToString(), roundsHigh.ToString());
 			}

@@ -87,7 +87,7 @@ public class CueManager : MonoBehaviour
 				// UpdateMultiplier, which read them.
 				this.bottomTriggers = (Transform)(this.cue[index].transform.Find("BottomTriggers"));
 				this.bottomPrizes = (Transform)(this.cue[index].transform.Find("Marcadores/BottomPrizes/Prizes"));
-				this.PrizesOnOff(this.objBallManager.IsActivatedPoolPoints());
+				this.PrizesOnOff(this.objBallManager != null && this.objBallManager.IsActivatedPoolPoints());
 				this.ShowFinalPrize(false);
 				if (this.objBallManager != null)
 				{

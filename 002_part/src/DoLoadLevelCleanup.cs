@@ -14,7 +14,8 @@ public class DoLoadLevelCleanup : MonoBehaviour {
          ballManagerScript = GameObject.Find("GameManager").GetComponent<BallManager>();
 
       Globals.ShowScreen( tScreenType.ScreenNone );
-      ballManagerScript.CloseScores();
+      if( ballManagerScript != null )
+         ballManagerScript.CloseScores();
       Application.LoadLevel(levelToLoad);
    }
 

@@ -24,7 +24,7 @@ public class DoMove : MonoBehaviour {
 
       // A non-zero amount or a set flag on each axis moves both axes. Example: moveX 2, moveY 0
       // with both flags set moves to parent x + 2 and parent y + 0.
-      if( ((moveX != 0 ) && (moveY != 0 ))  || ( doMoveX && doMoveY )  ){
+      if( ((moveX != 0 ) || doMoveX) && ((moveY != 0 ) || doMoveY)  ){
          iTween.MoveTo(t.gameObject, iTween.Hash("x",moveX+currentX, "y",moveY+currentY, "easeType", "easeOutExpo", "loopType", "none", "delay", 0f, "ignoreTimeScale", ignoreTimeScale  ));
       }
       else if(  ((moveX != 0 ) || (  doMoveX == true ))  )

@@ -9,8 +9,8 @@ public class DoSelectBoardAndLevel : MonoBehaviour
 
     public virtual void OnClick()
     {
-        // The unlock check applies to the board selected before this click, not to boardNum.
-        if (Globals.IsSelectedBoardUnlocked()) {
+        // Only an unlocked board of the selected level is selected.
+        if (Globals.IsBoardUnlocked(Globals.GetSelectedLevel(), boardNum)) {
             Globals.SetSelectedBoard(boardNum);
             if (doLoad) {
                 Application.LoadLevel("4_2D Game");

@@ -75,9 +75,9 @@ public class FrameLevel : MonoBehaviour
 				if (objStatsRibbon != null)
 				{
 					exSprite ribbonSprite = objStatsRibbon.GetComponent<exSprite>();
-					if (ribbonSprite != null)
+					if (ribbonSprite != null && levelNumber >= 1 && levelNumber <= iconMaterial.Length)
 					{
-						// The ribbon takes the chapter icon colour doubled.
+						// The ribbon takes the chapter icon colour doubled; without an icon it keeps its own.
 						ribbonSprite.color = iconMaterial[levelNumber - 1].color * 2f;
 						ribbonSprite.Commit();
 					}

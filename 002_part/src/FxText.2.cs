@@ -8,7 +8,8 @@ public class FxText : MonoBehaviour
 	
 	public void Start ()
 	{
-		// Replaces whatever array was set in the inspector with two null entries at Start.
-		fxText = new FxTextType[2];
+		// Without an array set in the inspector, an array of two null entries is made at Start.
+		if (fxText == null || fxText.Length == 0)
+			fxText = new FxTextType[2];
 	}
 }

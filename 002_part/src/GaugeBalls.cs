@@ -43,7 +43,7 @@ public class GaugeBalls : MonoBehaviour
 				gaugeBalls.renderer.material.mainTextureScale = new Vector2 (1, realBalls);
 			}
 			
-			if (bottomMore != null)
+			if (bottomMore != null && gaugeBalls != null)
 				if (ballsToLaunch > gaugeBallsCap && gaugeBallsCap > 0) 
 				{
 					if (bottomMore.active == false)

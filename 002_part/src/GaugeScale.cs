@@ -35,14 +35,14 @@ public class GaugeScale : MonoBehaviour
 
     public void SetValue(float value)
     {
-        // Maps the value onto 0 to 60. With a range of 0 to 29, a value of 14.5 gives pos 30,
+        // Maps the range onto 0 to 60. With a range of 0 to 29, a value of 14.5 gives pos 30,
         // which is half the width.
-        pos = value * (60.0f / (maxValueRange - minValueRange));
+        pos = (value - minValueRange) * (60.0f / (maxValueRange - minValueRange));
     }
 
     public float GetValue()
     {
-        return pos / (60.0f / (maxValueRange - minValueRange));
+        return pos / (60.0f / (maxValueRange - minValueRange)) + minValueRange;
     }
     #endregion
 }

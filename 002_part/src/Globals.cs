@@ -344,8 +344,9 @@ public class Globals : MonoBehaviour
     }
 
     /// <summary>
-    /// Each step keeps only the listed settings across a DeleteAll. All level, board and statistic
-    /// keys are dropped. A key that is absent keeps the current in-memory value.
+    /// Each step keeps only the listed settings and the first-run marker across a DeleteAll. All
+    /// level, board and statistic keys are dropped. A key that is absent keeps the current
+    /// in-memory value.
     /// </summary>
     public static void UpgradeToVersion(int version)
     {
@@ -371,6 +372,7 @@ public class Globals : MonoBehaviour
                 }
 
                 PlayerPrefs.DeleteAll();
+                PlayerPrefs.SetInt("GameFirstRun", 0);
                 PlayerPrefs.SetInt("SoundEnabled", (oldSoundEnabled == false ? 0 : 1));
                 PlayerPrefs.SetFloat("SoundVolume", oldSoundVolume);
                 break;
@@ -397,6 +399,7 @@ public class Globals : MonoBehaviour
                 }
 
                 PlayerPrefs.DeleteAll();
+                PlayerPrefs.SetInt("GameFirstRun", 0);
                 PlayerPrefs.SetInt("SoundEnabled", (oldSoundEnabled == false ? 0 : 1));
                 PlayerPrefs.SetFloat("SoundVolume", oldSoundVolume);
                 PlayerPrefs.SetInt("MusicEnabled", (oldMusicEnabled == false ? 0 : 1));

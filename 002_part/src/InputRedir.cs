@@ -6,7 +6,7 @@ public class InputRedir : MonoBehaviour {
 	#region MonoBehaviour Builtin Function
 
 	[NonSerialized]
-	static int maxKeyIndex = 319; // see http://docs.unity3d.com/Documentation/Manual/Input.html
+	static int maxKeyIndex = 510; // every key code, mouse and joystick buttons included, is below 510; see http://docs.unity3d.com/Documentation/Manual/Input.html
 	/// readOnce flags
 	[NonSerialized]
 	static bool[] readOnceKey = new bool[maxKeyIndex];
@@ -17,9 +17,9 @@ public class InputRedir : MonoBehaviour {
 
 	/// <summary>
 	/// Clears every read-once flag each frame, so the Once calls below report a key at most once
-	/// per frame.
+	/// per frame. The engine calls it on an InputRedir component in the scene.
 	/// </summary>
-	public static void LateUpdate () {
+	public void LateUpdate () {
 		for ( int i = 0; i < maxKeyIndex; i++ ) {
 			readOnceKey[i] = false;
 			readOnceKeyDown[i] = false;

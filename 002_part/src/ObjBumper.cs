@@ -34,12 +34,12 @@ public class ObjBumper : MonoBehaviour {
     }
 
     /// <summary>
-    /// Called about every 0.05 s; lerp drops by deltaTime/0.2, so the fade takes about 0.2 s, then
-    /// the repeat cancels itself.
+    /// Called every 0.05 s; lerp drops by 0.05/0.2 each call, so the fade takes 0.2 s, then the
+    /// repeat cancels itself.
     /// </summary>
     public virtual void UpdateLerp() {
         if (lerp >= 0) {
-            lerp -= Time.deltaTime / lerpSecs;
+            lerp -= 0.05 / lerpSecs;
 
             if (lerp < 0)
                 bumperCover.renderer.material.Lerp(matDefault, matBlink, 0);

@@ -79,9 +79,9 @@ public class TutorialAttachToControl : MonoBehaviour
 			// attach the indicated objects
 			for (idxControl = 0; idxControl < ((System.Array)attachList).Length; idxControl++) {
 				if (attachList [idxControl].resetPosition) {
-					// A changed parent is what marks an object as not yet attached, so repeated
-					// attaches do not overwrite the saved parent.
-					if (oldParent [idxControl] != attachList [idxControl].control.transform.parent.gameObject) {
+					// An object already under the control counts as attached, so repeated attaches
+					// do not overwrite the saved parent.
+					if (attachList [idxControl].control.transform.parent != newParent.transform) {
 						oldParent [idxControl] = attachList [idxControl].control.transform.parent.gameObject;
 						oldPosition [idxControl] = attachList [idxControl].control.transform.position;
 						// Positioned before reparenting, so the offset is applied in world space
@@ -90,7 +90,7 @@ public class TutorialAttachToControl : MonoBehaviour
 						attachList [idxControl].control.transform.parent = newParent.transform;
 					}
 				} else {
-					if (oldParent [idxControl] != attachList [idxControl].control.transform.parent) {
+					if (attachList [idxControl].control.transform.parent != newParent.transform) {
 						oldParent [idxControl] = attachList [idxControl].control.transform.parent.gameObject;
 						attachList [idxControl].control.transform.parent = newParent.transform;
 					}

@@ -18,6 +18,11 @@ public class TutorialDoWaitForEndRound : MonoBehaviour
 			objBallManager = (BallManager)(GameObject.Find ("GameManager").GetComponent (typeof(BallManager)));
 		}
 	}
+	public virtual void OnDisable ()
+	{
+		// A wait stopped by deactivation never clears its own flag.
+		waitingRoundFinish = false;
+	}
 	public virtual System.Collections.IEnumerator DoWaitForEndRound ()
 	{
 		bool enableSelected = true;

@@ -31,6 +31,12 @@ public class TutorialDoWaitForGoldenCoins : MonoBehaviour {
 		StartCoroutine("DoWaitForGoldenCoins");
 	}
 
+	// A wait stopped by deactivation never clears its own flag; OnEnable starts it again.
+	void OnDisable() {
+		waitingGoldenFinish = false;
+		waitingRoundFinish = false;
+	}
+
 	/// <summary>
 	/// Waits until every pin in slot 2 of the selected board is hit, polling once per frame; the
 	/// guard flag keeps a second start from running a parallel wait.
@@ -46,6 +52,9 @@ public class TutorialDoWaitForGoldenCoins : MonoBehaviour {
 				waitingGoldenFinish = false;		// make condition to break while broken
 			}
 		}
+
+		// A wait ended by disabling the component sends nothing.
+		if (Globals.selectedBoardHittedPins[2] != Globals.selectedBoardMaxPins[2])	yield break;
 
 		// With waitForEndRound the message waits for the round to finish, otherwise it goes out as
 		// soon as the last one is hit.

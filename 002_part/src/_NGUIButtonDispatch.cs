@@ -71,7 +71,7 @@ public class _NGUIButtonDispatch : MonoBehaviour {
 	void OnScroll(float delta) {
 		if (enabled == true && gameObject.active == true && checkForMove == true) {
 			// check for distance of movement for validating OnClick
-			thresholdDelta += delta;
+			thresholdDelta += Mathf.Abs(delta);
 			float moveTolerance = moveThresholdPercent * Screen.height / 100;
 			if (thresholdDelta > moveTolerance) {
 				// threshold surpassed, cancel the OnClick
@@ -98,8 +98,7 @@ public class _NGUIButtonDispatch : MonoBehaviour {
 					} else {
 						// send default message
 						// verify also if the message is sent to a different game object to avoid receival twice
-						if (sendTarget.target != gameObject || 
-							sendTarget.messageOnClick != defaultMessageOnClick) 					
+						if (sendTarget.target != gameObject) 					
 							sendTarget.target.SendMessage(defaultMessageOnClick, SendMessageOptions.DontRequireReceiver);
 					}
 				}
