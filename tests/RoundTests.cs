@@ -53,9 +53,8 @@ public class RoundPotTests
     [Fact]
     public void ACueSetBeforeTheBallManagerIsFoundIsShown()
     {
-        GameObject cue = new GameObject("Cue0"), marks = new GameObject("Marcadores"), bottom = new GameObject("BottomPrizes");
-        marks.transform.parent = cue.transform; bottom.transform.parent = marks.transform;
-        new GameObject("Prizes").transform.parent = bottom.transform;
+        var cue = new GameObject("Cue0");
+        MenuScene.Child(MenuScene.Child(MenuScene.Child(cue, "Marcadores"), "BottomPrizes"), "Prizes");
         var manager = new GameObject("CueManager").AddComponent<CueManager>();
         manager.cue = new[] { cue };
         manager.SetCue(0);

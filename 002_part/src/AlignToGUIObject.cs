@@ -32,8 +32,9 @@ public class AlignToGUIObject : MonoBehaviour {
          // are relative to our transform, so a renderer's world bounds are brought into it.
          if( alignMyBounds != tAlignType.None )
             if( GetComponent<Renderer>() != null ) {
-               newMybounds = new Bounds( transform.InverseTransformPoint( GetComponent<Renderer>().bounds.min ), Vector3.zero );
-               newMybounds.Encapsulate( transform.InverseTransformPoint( GetComponent<Renderer>().bounds.max ) );
+               Bounds worldBounds = GetComponent<Renderer>().bounds;
+               newMybounds = new Bounds( transform.InverseTransformPoint( worldBounds.min ), Vector3.zero );
+               newMybounds.Encapsulate( transform.InverseTransformPoint( worldBounds.max ) );
             }
             else
                newMybounds = NGUIMath.CalculateRelativeWidgetBounds(transform);
