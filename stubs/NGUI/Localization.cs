@@ -1,7 +1,7 @@
 // Stand-in for the NGUI plug-in's Localization (and UILocalize): small working replacement written from its
 // callers. Not the real plug-in.
 // The language files are plain "key = value" text files, one per language, named <Language>.txt, read from the
-// folder "Localization" beside the running program (the game's build copies 002_part/Localization there).
+// folder "Localization" beside the running program (the game's build copies game/Localization there).
 using System;
 using System.Collections.Generic;
 using System.IO;
