@@ -276,7 +276,7 @@ public class BallManager : MonoBehaviour
                     objCannon = (CannonScript) launcher.GetComponent("CannonScript");
                 // Converts the cannon angle from degrees to radians, turned by -90 degrees so the
                 // Cos and Sin below give the sideways and upward parts of the shot.
-                float angle = (objCannon.GetAngle() - 90)*0.0174532925f;
+                float angle = (objCannon.GetAngle() - 90)*Mathf.Deg2Rad;
                 float deltaTime = 0;
                 for (int i = 0; i < maxPreviewPoints; i++)
                 {
@@ -290,7 +290,7 @@ public class BallManager : MonoBehaviour
                     float y = vel*deltaTime*Mathf.Sin(angle) - 0.5f*gravity*Mathf.Pow(deltaTime, 2);
                     // Depth follows height, scaled by the parent's tilt around x, so the dots stay
                     // on a tilted board.
-                    float z = y*Mathf.Sin(launcher.transform.parent.localEulerAngles.x*0.0174532925f);
+                    float z = y*Mathf.Sin(launcher.transform.parent.localEulerAngles.x*Mathf.Deg2Rad);
                     if (previewPoints.Length > i)
                         previewPoints[i].transform.position = new Vector3(x, y, z) + launcher.transform.position +
                                                               launcher.transform.forward*offsetForward;
@@ -706,7 +706,7 @@ public class BallManager : MonoBehaviour
         textPot.text = currentPot+string.Empty;
         UpdateGainedGauge();
             if(Globals.selectedBoardMaxPins!=null)
-                textGoldLeft.text =string.Empty + ( Globals.selectedBoardMaxPins[2] - Globals.selectedBoardHittedPins[2]);
+                textGoldLeft.text =string.Empty + ( Globals.selectedBoardMaxPins[(int)tPinType.Target] - Globals.selectedBoardHittedPins[(int)tPinType.Target]);
     }
     public virtual int  GetCurrentPot()
     {
@@ -925,7 +925,7 @@ public class BallManager : MonoBehaviour
     }
     public virtual void  LevelFinish()
     {
-        if(Globals.selectedBoardHittedPins[2] == Globals.selectedBoardMaxPins[2])    //verify if player pinned all gold pin
+        if(Globals.selectedBoardHittedPins[(int)tPinType.Target] == Globals.selectedBoardMaxPins[(int)tPinType.Target])    //verify if player pinned all gold pin
         {//Mantra achievement
         
         // The mantra flag is true only when exactly one regular round has been used.
@@ -965,7 +965,7 @@ public class BallManager : MonoBehaviour
         }
         textPoints.text = score+string.Empty;
             if(Globals.selectedBoardMaxPins!=null)
-                textGoldLeft.text =string.Empty+( Globals.selectedBoardMaxPins[2] - Globals.selectedBoardHittedPins[2]);
+                textGoldLeft.text =string.Empty+( Globals.selectedBoardMaxPins[(int)tPinType.Target] - Globals.selectedBoardHittedPins[(int)tPinType.Target]);
     }
     public virtual void  UpdateGainedGauge()
     {

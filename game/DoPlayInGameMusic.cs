@@ -7,9 +7,9 @@ public class DoPlayInGameMusic : MonoBehaviour
     public virtual void Start()
     {
         if (Globals.GetNumBoardMusics() != 0) {
-            // Board musics start at music type 4. The board number wraps around the music count,
+            // Board musics start at InGame01. The board number wraps around the music count,
             // and the zero check guards the modulo.
-            Globals.PlayMusic((tMusicType)(4 + Globals.GetSelectedBoard() % Globals.GetNumBoardMusics()));
+            Globals.PlayMusic((tMusicType)((int)tMusicType.InGame01 + Globals.GetSelectedBoard() % Globals.GetNumBoardMusics()));
         }
         return;
     }

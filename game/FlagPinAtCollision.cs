@@ -43,11 +43,11 @@ public class FlagPinAtCollision : MonoBehaviour
 					{
 				case tPinType.Common:
 					Globals.selectedBoardHittedPins[(int)tPinType.Common]++;
-					score += Globals.scoreValue[1];
+					score += Globals.scoreValue[(int)tPinType.Common];
 					break;
 				case tPinType.Target:
 					Globals.selectedBoardHittedPins[(int)tPinType.Target]++;
-					score += Globals.scoreValue[2];
+					score += Globals.scoreValue[(int)tPinType.Target];
 					{
 						// The last target ends the level. The return skips the per-hit score and
 						// the lastPin update.
@@ -66,7 +66,7 @@ public class FlagPinAtCollision : MonoBehaviour
 					break;
 				case tPinType.Multiplier:
 					Globals.selectedBoardHittedPins[(int)tPinType.Multiplier]++;
-					score += Globals.scoreValue[3];
+					score += Globals.scoreValue[(int)tPinType.Multiplier];
 					{
 						// Doubles the round multiplier, so hits compound: 1, 2, 4, 8.
 						this.objBallManager.AddToRoundMultiplierMult(2);
@@ -74,14 +74,14 @@ public class FlagPinAtCollision : MonoBehaviour
 					break;
 				case tPinType.Special:
 					Globals.selectedBoardHittedPins[(int)tPinType.Special]++;
-					score += Globals.scoreValue[4];
+					score += Globals.scoreValue[(int)tPinType.Special];
 					{
 						this.objBallManager.CollectPowerUp();
 					}
 					break;
 				case tPinType.Bonus:
 					Globals.selectedBoardHittedPins[(int)tPinType.Bonus]++;
-					score += Globals.scoreValue[5];
+					score += Globals.scoreValue[(int)tPinType.Bonus];
 					break;
 				default:
 					break;

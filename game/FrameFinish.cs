@@ -178,7 +178,7 @@ public class FrameFinish : MonoBehaviour
 			transform.gameObject.SetActiveRecursively(false);
 			// Board cleared only when every pin of type 2 (target) is hit; only then are stats
 			// saved and the next board unlocked.
-			if (Globals.selectedBoardHittedPins[2] == Globals.selectedBoardMaxPins[2])
+			if (Globals.selectedBoardHittedPins[(int)tPinType.Target] == Globals.selectedBoardMaxPins[(int)tPinType.Target])
 			{
 				transform = base.transform.Find("Labels/lblTotalNewRecord");
 				if (Globals.IsLevelInfoInitialized() && !Globals.IsSelectedBoardTutorial())
@@ -232,31 +232,31 @@ public class FrameFinish : MonoBehaviour
 			if (componentsInChildren[i].gameObject.name == "txtTarget")
 			{
 				label = (Attributes_Label)componentsInChildren[i].gameObject.GetComponent(typeof(Attributes_Label));
-				label.text = string.Empty + Globals.selectedBoardHittedPins[2] + "/" + Globals.selectedBoardMaxPins[2];
+				label.text = string.Empty + Globals.selectedBoardHittedPins[(int)tPinType.Target] + "/" + Globals.selectedBoardMaxPins[(int)tPinType.Target];
 				continue;
 			}
 			if (componentsInChildren[i].gameObject.name == "txtMult")
 			{
 				label = (Attributes_Label)componentsInChildren[i].gameObject.GetComponent(typeof(Attributes_Label));
-				label.text = string.Empty + Globals.selectedBoardHittedPins[3] + "/" + Globals.selectedBoardMaxPins[3];
+				label.text = string.Empty + Globals.selectedBoardHittedPins[(int)tPinType.Multiplier] + "/" + Globals.selectedBoardMaxPins[(int)tPinType.Multiplier];
 				continue;
 			}
 			if (componentsInChildren[i].gameObject.name == "txtBonus")
 			{
 				label = (Attributes_Label)componentsInChildren[i].gameObject.GetComponent(typeof(Attributes_Label));
-				label.text = string.Empty + Globals.selectedBoardHittedPins[5] + "/" + Globals.selectedBoardMaxPins[5];
+				label.text = string.Empty + Globals.selectedBoardHittedPins[(int)tPinType.Bonus] + "/" + Globals.selectedBoardMaxPins[(int)tPinType.Bonus];
 				continue;
 			}
 			if (componentsInChildren[i].gameObject.name == "txtSpecial")
 			{
 				label = (Attributes_Label)componentsInChildren[i].gameObject.GetComponent(typeof(Attributes_Label));
-				label.text = string.Empty + Globals.selectedBoardHittedPins[4] + "/" + Globals.selectedBoardMaxPins[4];
+				label.text = string.Empty + Globals.selectedBoardHittedPins[(int)tPinType.Special] + "/" + Globals.selectedBoardMaxPins[(int)tPinType.Special];
 				continue;
 			}
 			if (componentsInChildren[i].gameObject.name == "txtCommon")
 			{
 				label = (Attributes_Label)componentsInChildren[i].gameObject.GetComponent(typeof(Attributes_Label));
-				label.text = string.Empty + Globals.selectedBoardHittedPins[1] + "/" + Globals.selectedBoardMaxPins[1];
+				label.text = string.Empty + Globals.selectedBoardHittedPins[(int)tPinType.Common] + "/" + Globals.selectedBoardMaxPins[(int)tPinType.Common];
 				continue;
 			}
 			if (componentsInChildren[i].gameObject.name == "txtRemainBalls")
@@ -281,7 +281,7 @@ public class FrameFinish : MonoBehaviour
 			{
 				// The percentage counts pin types 1 to 5; if all maxima are 0 the division yields
 				// NaN or infinity.
-				float totalPins = (float)Globals.selectedBoardMaxPins[2] + (float)Globals.selectedBoardMaxPins[3] + (float)Globals.selectedBoardMaxPins[5] + (float)Globals.selectedBoardMaxPins[4] + (float)Globals.selectedBoardMaxPins[1];
+				float totalPins = (float)Globals.selectedBoardMaxPins[(int)tPinType.Target] + (float)Globals.selectedBoardMaxPins[(int)tPinType.Multiplier] + (float)Globals.selectedBoardMaxPins[(int)tPinType.Bonus] + (float)Globals.selectedBoardMaxPins[(int)tPinType.Special] + (float)Globals.selectedBoardMaxPins[(int)tPinType.Common];
 				float percent = (float)objBallManager.HittedPins() / totalPins * 100f;
 				label = (Attributes_Label)componentsInChildren[i].gameObject.GetComponent(typeof(Attributes_Label));
 				label.text = percent.ToString("F1") + "%";

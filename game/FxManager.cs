@@ -373,12 +373,12 @@ public class FxManager : MonoBehaviour
 			showText = true;
 			// scoreValue is indexed 1, 2 and 5 for Common, Target and Bonus, so the array needs at
 			// least 6 entries.
-			txt = (Globals.scoreValue[1] * myBallManager.GetRoundMultiplier ()).ToString ();
+			txt = (Globals.scoreValue[(int)tPinType.Common] * myBallManager.GetRoundMultiplier ()).ToString ();
 			break;
 			
 			case tPinType.Target:
 			showText = true;
-			txt = (Globals.scoreValue[2] * myBallManager.GetRoundMultiplier ()).ToString ();
+			txt = (Globals.scoreValue[(int)tPinType.Target] * myBallManager.GetRoundMultiplier ()).ToString ();
 			break;
 			
 			case tPinType.Multiplier:
@@ -393,7 +393,7 @@ public class FxManager : MonoBehaviour
 			
 			case tPinType.Bonus:
 			showText = true;
-			txt = (Globals.scoreValue[5] * myBallManager.GetRoundMultiplier ()).ToString ();
+			txt = (Globals.scoreValue[(int)tPinType.Bonus] * myBallManager.GetRoundMultiplier ()).ToString ();
 			break;
 		}
 		

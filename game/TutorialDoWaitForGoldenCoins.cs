@@ -48,13 +48,13 @@ public class TutorialDoWaitForGoldenCoins : MonoBehaviour {
 		while (waitingGoldenFinish && gameObject.active == true && enabled == true) {
 			yield return 0;
 			
-			if (Globals.selectedBoardHittedPins[2] == Globals.selectedBoardMaxPins[2]) {
+			if (Globals.selectedBoardHittedPins[(int)tPinType.Target] == Globals.selectedBoardMaxPins[(int)tPinType.Target]) {
 				waitingGoldenFinish = false;		// make condition to break while broken
 			}
 		}
 
 		// A wait ended by disabling the component sends nothing.
-		if (Globals.selectedBoardHittedPins[2] != Globals.selectedBoardMaxPins[2])	yield break;
+		if (Globals.selectedBoardHittedPins[(int)tPinType.Target] != Globals.selectedBoardMaxPins[(int)tPinType.Target])	yield break;
 
 		// With waitForEndRound the message waits for the round to finish, otherwise it goes out as
 		// soon as the last one is hit.

@@ -34,7 +34,7 @@ public class TutorialDoWaitForPowerUp : MonoBehaviour {
 		while (waitingPowerUpFinish) {
 			yield return 0;
 			
-			if (Globals.selectedBoardHittedPins[4] == Globals.selectedBoardMaxPins[4]) {
+			if (Globals.selectedBoardHittedPins[(int)tPinType.Special] == Globals.selectedBoardMaxPins[(int)tPinType.Special]) {
 				waitingPowerUpFinish = false;		// make condition to break while broken
 			}
 		}
