@@ -21,7 +21,6 @@ public class AdMgrController : MonoBehaviour
     // Use this for initialization
     public virtual void Awake ()
 	{
-		bool bDoOnEnable = true;
         if (instance == null)
 		{
 
@@ -36,7 +35,7 @@ public class AdMgrController : MonoBehaviour
 		}
 
         if (isAdControllerOn &&
-            enabled == bDoOnEnable && gameObject.active == bDoOnEnable)
+            enabled && gameObject.active)
         {
             adMgr = new AdMgr();
         }

@@ -786,11 +786,10 @@ public class BallManager : MonoBehaviour
     }
     public virtual IEnumerator PosEndRound(bool pinHitted)
     {
-        bool flag = true;
         flagWaitPosEndRound = true;
         // && binds tighter than ||, so this reads: a pin was hit, or (keepPollPointsLit or
         // chuaRoundDecrease) outside the tutorial. Only then does a round count as played.
-        if (pinHitted || (keepPollPointsLit == flag || chuaRoundDecrease == flag) && !Globals.IsSelectedBoardTutorial())
+        if (pinHitted || (keepPollPointsLit || chuaRoundDecrease) && !Globals.IsSelectedBoardTutorial())
         {
             if(!levelFinished)
             {
@@ -837,7 +836,7 @@ public class BallManager : MonoBehaviour
             yield return null;
 
         //regardless an amount or not. reset vars so they dont affect anything at next shoot!
-        if (pinHitted || (keepPollPointsLit == flag || chuaRoundDecrease == flag) && !Globals.IsSelectedBoardTutorial())
+        if (pinHitted || (keepPollPointsLit || chuaRoundDecrease) && !Globals.IsSelectedBoardTutorial())
         {
             roundStarterPotStats = currentPot;
             //refresh roundstarterpins AFTER updating all stats or we lose track of the actual  ammount of pins

@@ -141,8 +141,7 @@ public class CannonScript : MonoBehaviour {
 	}
 
 	public virtual void ProcessCameraLookTo() {
-        bool @true = true;
-        if (isProcessingCameraLookTo == @true)
+        if (isProcessingCameraLookTo)
             return;
 		isProcessingCameraLookTo = true;
 		if (objBallManager.CanThrowNewBall()) {
@@ -156,7 +155,7 @@ public class CannonScript : MonoBehaviour {
 			}
 			if (isPowerUpShow && !objBallManager.HasPowerUp())
 				ShowPowerUpButtons(false);
-			if (canThrow == @true) {
+			if (canThrow) {
 				if (extendedPreview)
 					objBallManager.ShowPreview(false);
 				else
@@ -178,7 +177,7 @@ public class CannonScript : MonoBehaviour {
 		if (Input.GetButtonDown("Fire1") && canThrow && !isShootUpActive) {
 			// After RotateBy has realigned lastIncremental, the next press starts with no offset;
 			// otherwise the offset keeps the aim from jumping to where the finger lands.
-			if (resetIncrement == @true) {
+			if (resetIncrement) {
 				incrementalMouseOffset = Vector3.zero;
 				resetIncrement = false;
 			} else
@@ -280,18 +279,16 @@ public class CannonScript : MonoBehaviour {
 	}
 
 	public virtual void ActivatePerfectPreview(bool activate) {
-	    bool @true = true;
 		// A power-up is consumed only when turning the effect on from off; turning off always
 		// succeeds and refunds nothing.
-		if (activate == @true && extendedPreview != activate && objBallManager.ConsumePowerUp())
+		if (activate && extendedPreview != activate && objBallManager.ConsumePowerUp())
 			extendedPreview = activate;
 		else if (!activate)
 			extendedPreview = activate;
 	}
 
 	public virtual void ActivateKineticBall(bool activate) {
-	    bool @true = true;
-		if (activate == @true && kineticBall != activate && objBallManager.ConsumePowerUp()) {
+		if (activate && kineticBall != activate && objBallManager.ConsumePowerUp()) {
 			kineticBall = activate;
             // Loops exactly once.
             for (int i = 0; i < 1; i++) {

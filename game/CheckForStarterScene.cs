@@ -14,13 +14,11 @@ public class CheckForStarterScene : MonoBehaviour {
                 // scene 0 and freezes time so this scene's scripts do not run.
                 Application.LoadLevel(0);
                 Time.timeScale = 0;
-                WaitForEndOfFrame theEndOfRTheFrame = new WaitForEndOfFrame();
             } else {
                 Globals objGlobalsScript = (Globals)objGlobals.GetComponent(typeof(Globals));
                 if (objGlobalsScript == null) {
                     Application.LoadLevel(0);
                     Time.timeScale = 0;
-                    WaitForEndOfFrame theEndOfRTheFrame = new WaitForEndOfFrame();
                 }
             }
         }

@@ -166,7 +166,6 @@ public class CueManager : MonoBehaviour
 	/// are left alone; the others get colorOn when value is true.
 	/// </summary>
 	public void PrizesOnOff(bool value) {
-		bool onValue = true;
 		((MonoBehaviour)this).StopCoroutine("PrizeBlinkUpdate");
 		TextMesh textMesh = null;
 		Attributes_Label label = null;
@@ -186,7 +185,7 @@ public class CueManager : MonoBehaviour
 				}
 				else if (label != null)
 				{
-					if (value == onValue)
+					if (value)
 					{
 						label.color = this.colorOn;
 					}

@@ -28,14 +28,11 @@ public class DoMusicOnOff_NGUI : MonoBehaviour
     /// </summary>
     public virtual void OnEnable()
     {
-        var go = null as GameObject;
         foreach (var item in objToggleOn) {
-            go = item;
-            go.SetActiveRecursively(false);
+            item.SetActiveRecursively(false);
         }
         foreach (var item in objToggleOff) {
-            go = item;
-            go.SetActiveRecursively(false);
+            item.SetActiveRecursively(false);
         }
         StartCoroutine("LateEnable");
         return;
@@ -75,14 +72,11 @@ public class DoMusicOnOff_NGUI : MonoBehaviour
     /// </summary>
     public virtual void ToggleOn()
     {
-        var go = null as GameObject;
         foreach (var item in objToggleOff) {
-            go = item;
-            go.SetActiveRecursively(false);
+            item.SetActiveRecursively(false);
         }
-        foreach (var item2 in objToggleOn) {
-            go = item2;
-            go.SetActiveRecursively(true);
+        foreach (var item in objToggleOn) {
+            item.SetActiveRecursively(true);
         }
         return;
     }
@@ -92,14 +86,11 @@ public class DoMusicOnOff_NGUI : MonoBehaviour
     /// </summary>
     public virtual void ToggleOff()
     {
-        var go = null as GameObject;
         foreach (var item in objToggleOn) {
-            go = item;
-            go.SetActiveRecursively(false);
+            item.SetActiveRecursively(false);
         }
-        foreach (var item2 in objToggleOff) {
-            go = item2;
-            go.SetActiveRecursively(true);
+        foreach (var item in objToggleOff) {
+            item.SetActiveRecursively(true);
         }
         return;
     }

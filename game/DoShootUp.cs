@@ -13,8 +13,7 @@ public class DoShootUp : MonoBehaviour
     /// </summary>
     public virtual void OnPress(bool pressed)
     {
-        var isDown = true;
-        if (pressed == isDown) {
+        if (pressed) {
             if (objCannon != null) {
                 objCannon.SetShootUpActive(true);
                 objCannon.ShowFrameShoot(false);

@@ -27,14 +27,11 @@ public class DoToggleIncrementalMove : MonoBehaviour
     /// </summary>
     public virtual void OnEnable()
     {
-        var go = null as GameObject;
         foreach (var item in objToggleOn) {
-            go = item;
-            go.SetActiveRecursively(false);
+            item.SetActiveRecursively(false);
         }
         foreach (var item in objToggleOff) {
-            go = item;
-            go.SetActiveRecursively(false);
+            item.SetActiveRecursively(false);
         }
         StartCoroutine("LateEnable");
         return;
@@ -73,14 +70,11 @@ public class DoToggleIncrementalMove : MonoBehaviour
     /// </summary>
     public virtual void ToggleOn()
     {
-        var go = null as GameObject;
         foreach (var item in objToggleOff) {
-            go = item;
-            go.SetActiveRecursively(false);
+            item.SetActiveRecursively(false);
         }
-        foreach (var item2 in objToggleOn) {
-            go = item2;
-            go.SetActiveRecursively(true);
+        foreach (var item in objToggleOn) {
+            item.SetActiveRecursively(true);
         }
         return;
     }
@@ -90,14 +84,11 @@ public class DoToggleIncrementalMove : MonoBehaviour
     /// </summary>
     public virtual void ToggleOff()
     {
-        var go = null as GameObject;
         foreach (var item in objToggleOn) {
-            go = item;
-            go.SetActiveRecursively(false);
+            item.SetActiveRecursively(false);
         }
-        foreach (var item2 in objToggleOff) {
-            go = item2;
-            go.SetActiveRecursively(true);
+        foreach (var item in objToggleOff) {
+            item.SetActiveRecursively(true);
         }
         return;
     }

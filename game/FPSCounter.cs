@@ -46,8 +46,7 @@ public class FPSCounter : MonoBehaviour
 
     public virtual void OnDisable()
     {
-        bool bDoOnDisable = true;
-        if (isEnabled == bDoOnDisable)
+        if (isEnabled)
         {
             isEnabled = false;
             StopCoroutine("FPSUpdate");
@@ -70,8 +69,7 @@ public class FPSCounter : MonoBehaviour
 
 	public virtual IEnumerator FPSUpdate()
 	{
-        bool bDefault = true;
-        for (; true == bDefault; )
+        while (true)
 		{
 			frames++;
             float newSample = Time.realtimeSinceStartup;

@@ -74,8 +74,7 @@ public class FlagNewPins : MonoBehaviour
 		int randomIndex;
 		IEnumerator enumerator = pins.GetEnumerator();
 		while (enumerator.MoveNext()) {
-			GameObject current = (GameObject) enumerator.Current;
-			pinObject = current as GameObject;
+			pinObject = (GameObject) enumerator.Current;
 			objPin = (ObjPin) pinObject.GetComponent(typeof(ObjPin));
 			if (objPin != null && objPin.pinType == pinType) // pin may lack ObjPin script
 				existing++;
@@ -94,8 +93,7 @@ public class FlagNewPins : MonoBehaviour
 			enumerator = undefinedPins.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				GameObject current = (GameObject) enumerator.Current;
-				pinObject = current as GameObject;
+				pinObject = (GameObject) enumerator.Current;
 				objPin = (ObjPin) pinObject.GetComponent(typeof(ObjPin));
 				objPin.pinType = pinType;
 				pinObject.tag = "Pin";

@@ -23,8 +23,6 @@ public class GaugeBalls : MonoBehaviour
 	//..call it every KeyBall is Spent
 	public void UpdateGauge (int ballsToLaunch)
 	{
-		bool kk = true;
-		
 		var realBalls = (ballsToLaunch > gaugeBallsCap && gaugeBallsCap > 0) ? gaugeBallsCap : ballsToLaunch;
 		float gaugePosY;
 		Vector3 gaugePos;
@@ -57,7 +55,7 @@ public class GaugeBalls : MonoBehaviour
 						bottomMore.transform.localPosition = gaugePos;
 					}
 				}
-				else if (bottomMore.active == kk)
+				else if (bottomMore.active)
 					bottomMore.SetActiveRecursively (false);
 			
 			if (bottomCap != null && gaugeBalls != null)

@@ -18,8 +18,7 @@ public class GuiOptions : MonoBehaviour
 
     public virtual void Update()
     {
-        bool bMouseClickKill = true;
-        if (Input.GetButtonDown("Fire1") == bMouseClickKill)
+        if (Input.GetButtonDown("Fire1"))
             Globals.ShowScreen(tScreenType.ScreenNone);
     }
 }

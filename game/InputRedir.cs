@@ -50,10 +50,8 @@ public class InputRedir : MonoBehaviour {
 	/// same frame get false until LateUpdate resets the flag.
 	/// </summary>
 	public static bool GetKeyOnce ( KeyCode key ) {
-		bool returnValue = true;
-
 		bool nowKey = Input.GetKey ( key );
-		if ( readOnceKey[ ( int ) key ] == returnValue ) {
+		if ( readOnceKey[ ( int ) key ] ) {
 			return false;
 		}
 
@@ -62,10 +60,8 @@ public class InputRedir : MonoBehaviour {
 	}
 
 	public static bool GetKeyDownOnce ( KeyCode key ) {
-		bool returnValue = true;
-
 		bool nowKey = Input.GetKeyDown ( key );
-		if ( readOnceKeyDown[ ( int ) key ] == returnValue ) {
+		if ( readOnceKeyDown[ ( int ) key ] ) {
 			return false;
 		}
 		
@@ -74,10 +70,8 @@ public class InputRedir : MonoBehaviour {
 	}
 
 	public static bool GetKeyUpOnce ( KeyCode key ) {
-		bool returnValue = true;
-		
 		bool nowKey = Input.GetKeyUp ( key );
-		if ( readOnceKeyUp[ ( int ) key ] == returnValue ) {
+		if ( readOnceKeyUp[ ( int ) key ] ) {
 			return false;
 		}
 		

@@ -19,10 +19,9 @@ public class Loading : MonoBehaviour {
    /// itself and the objects in destroyList.
    /// </summary>
    public virtual void  LoadingCustomUpdate (){
-      var done = true;
       transform.Rotate(axis, angle * Time.deltaTime);
 
-      if( !(Application.isLoadingLevel) && Globals.GetSelectedBoardAllPinsFlagged() == done  ){
+      if( !(Application.isLoadingLevel) && Globals.GetSelectedBoardAllPinsFlagged()  ){
          
          // Cancelling first stops the repeating call from running again on a destroyed object.
          CancelInvoke("LoadingCustomUpdate");

@@ -48,10 +48,9 @@ public class ObjPin : MonoBehaviour {
         
         //make pin moving possible (when added dynamically outside of editor)
         //(hopefully not slowing down the game since it's done once only)
-        bool tval = true;
         // A kinematic body without gravity lets scripts move the pin while physics still sees it
         // as moving.
-        if((isMovable == tval) && (gameObject.GetComponent<Rigidbody>() == (Rigidbody)null)) {
+        if(isMovable && (gameObject.GetComponent<Rigidbody>() == (Rigidbody)null)) {
             Rigidbody rb = null;
             rb = (Rigidbody)gameObject.AddComponent(typeof(Rigidbody));
 
@@ -89,7 +88,6 @@ public class ObjPin : MonoBehaviour {
     
     public virtual void updateType () {
         Transform planeBack;
-        bool optReturn = true;
         bool optPassThroughHitCheck = false;
 
         //for new shading
@@ -114,7 +112,7 @@ public class ObjPin : MonoBehaviour {
             
             // faces holds normal looks in the first half and hit looks in the second; with 8
             // faces, type 1 hit uses faces[5].
-            if (hit == optReturn || hitPreview) {
+            if (hit || hitPreview) {
                 //item on the 2nd half
                 currentFace = faces[(int)pinType + (faces.Length / 2)];
             } else {

@@ -55,7 +55,6 @@ public class PinsAnimRotate : MonoBehaviour {
     
     //it's more wise to dissable the rotation of the child object from the script attached to them
 	public virtual IEnumerator RotateUpdate() {    
-        bool tval = true;
         iTween objTween = null;
         bool iTweenEnabled = false;
         
@@ -75,7 +74,7 @@ public class PinsAnimRotate : MonoBehaviour {
                     iTween.RotateBy (parentTrans.gameObject, iTween.Hash("z", aDirection, "time", aTime, "loopType", "loop", "easeType", "linear"));
                 }
             } else {
-                if (iTweenEnabled == tval) {
+                if (iTweenEnabled) {
                     iTweenEnabled = false;
                     
                     //itweens are destroyed after play completed, we need to target its container (named iTween)

@@ -26,17 +26,15 @@ public class TriggerShowHide : MonoBehaviour {
 			getTarget = gameObject;
 		}
 
-		ShowHideToggle getAction;
 		foreach ( GameObject obj in collideWith ) {
 			// Acts once for each listed object whose collider matches, so a duplicate entry
 			// applies the action again and can toggle back.
 			if ( other == obj.collider ) {
-				getAction = action;
-				if ( getAction == ShowHideToggle.hide ) {
+				if ( action == ShowHideToggle.hide ) {
 					getTarget.SetActiveRecursively( false );
-				} else if ( getAction == ShowHideToggle.show ) {
+				} else if ( action == ShowHideToggle.show ) {
 					getTarget.SetActiveRecursively( true );
-				} else if ( getAction == ShowHideToggle.toggle ) {
+				} else if ( action == ShowHideToggle.toggle ) {
 					getTarget.SetActiveRecursively( !getTarget.active );
 				}
 			}

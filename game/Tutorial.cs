@@ -27,8 +27,7 @@ public class Tutorial : MonoBehaviour {
     }
 
     public virtual void OnTutorialPinHit(tPinType pinType) {//called by ObjPin
-        bool tval = true;
-        if (tutorialPinDone[(int)pinType] == tval)
+        if (tutorialPinDone[(int)pinType])
             return;
 
         ShowTutorialScreenPin(pinType);

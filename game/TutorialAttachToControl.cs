@@ -51,13 +51,12 @@ public class TutorialAttachToControl : MonoBehaviour
 	}
 	public virtual System.Collections.IEnumerator DoAttach ()
 	{
-		bool enableSelected = true;
 		if (newParent == null) {
 			GameObject findControl = null;
 			// Polls once per frame until the named control exists or this component or object is
 			// turned off; the found control is cached.
 			while (findControl == null && (this.enabled && this.gameObject.active)) {
-				if (findControlName != string.Empty && this.enabled == enableSelected) {
+				if (findControlName != string.Empty && this.enabled) {
 					findControl = GameObject.Find (findControlName);
 					if (findControl != null) {
 						break;
@@ -69,7 +68,6 @@ public class TutorialAttachToControl : MonoBehaviour
 		}
 		if (newParent != null) {
 			int idxControl;
-			idxControl = default(int);
 			// save old parent only the first time
 			if (!alreadySavedOldParent) {
 				oldParent = new GameObject[((System.Array)attachList).Length];
@@ -103,7 +101,6 @@ public class TutorialAttachToControl : MonoBehaviour
 		// detach the indicated objects
 		if (!RuntimeServices.EqualityOperator (oldParent, null) && ((System.Array)oldParent).Length > 0) {
 			int idxControl;
-			idxControl = default(int);
 			for (idxControl = 0; idxControl < ((System.Array)attachList).Length; idxControl++) {
 				// reset the position of the objects to be restored
 				if (attachList [idxControl].resetPosition) {

@@ -25,9 +25,8 @@ public class TutorialDoWaitForEndRound : MonoBehaviour
 	}
 	public virtual System.Collections.IEnumerator DoWaitForEndRound ()
 	{
-		bool enableSelected = true;
 		// Only one wait runs at a time; a second start while waiting returns at once.
-		if (waitingRoundFinish == enableSelected) {
+		if (waitingRoundFinish) {
 			yield break;
 		}
 		waitingRoundFinish = true;
