@@ -55,8 +55,8 @@ public class AdjustCameraAspect : MonoBehaviour
             && (aspectY > 0)))
         {
             int index = 0;
-            Camera[] array = cameras as Camera[];
-            int length = ((Array)array).Length;
+            Camera[] array = cameras;
+            int length = array.Length;
             for (; (index < length); ++index)
             {
                 if (((orientation == ScreenOrientation.Portrait)

@@ -296,7 +296,7 @@ public class BallManager : MonoBehaviour
                                                               launcher.transform.forward*offsetForward;
                     // Each dot is a fixed step further along the flight. With previewTime 1.0 and
                     // 10 points the step is 0.1 s, so the dots cover 0 to 0.9 s.
-                    deltaTime += (float) (previewTime/maxPreviewPoints); //precisa balancear este tempo de bola previw intervalado com tempo da bola real, vinculo implicito
+                    deltaTime += previewTime/maxPreviewPoints; //precisa balancear este tempo de bola previw intervalado com tempo da bola real, vinculo implicito
                 }
                 yield break;
             }

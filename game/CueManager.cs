@@ -40,7 +40,7 @@ public class CueManager : MonoBehaviour
 	{
 		while (true)
 		{
-			if (this.objBallManager == null && (bool)GameObject.Find("GameManager"))
+			if (this.objBallManager == null && GameObject.Find("GameManager"))
 			{
 				this.objBallManager = GameObject.Find("GameManager").GetComponent<BallManager>();
 			}
@@ -85,8 +85,8 @@ public class CueManager : MonoBehaviour
 				this.cue[index].SetActiveRecursively(true);
 				// Both child lookups must come before PrizesOnOff, ShowFinalPrize and
 				// UpdateMultiplier, which read them.
-				this.bottomTriggers = (Transform)(this.cue[index].transform.Find("BottomTriggers"));
-				this.bottomPrizes = (Transform)(this.cue[index].transform.Find("Marcadores/BottomPrizes/Prizes"));
+				this.bottomTriggers = this.cue[index].transform.Find("BottomTriggers");
+				this.bottomPrizes = this.cue[index].transform.Find("Marcadores/BottomPrizes/Prizes");
 				this.PrizesOnOff(this.objBallManager != null && this.objBallManager.IsActivatedPoolPoints());
 				this.ShowFinalPrize(false);
 				if (this.objBallManager != null)
@@ -107,8 +107,8 @@ public class CueManager : MonoBehaviour
 		BottomTrigger trigger = null;
 		for (int i = 1; i <= 5; i++)
 		{
-			label = (Attributes_Label)(((Component)((Transform)(this.bottomPrizes.Find("Text_" + i.ToString("00"))))).GetComponent(typeof(Attributes_Label)));
-			trigger = (BottomTrigger)(((Component)((Transform)(this.bottomTriggers.Find("BottomTrigger" + i.ToString("00"))))).GetComponent(typeof(BottomTrigger)));
+			label = (Attributes_Label)(this.bottomPrizes.Find("Text_" + i.ToString("00")).GetComponent(typeof(Attributes_Label)));
+			trigger = (BottomTrigger)(this.bottomTriggers.Find("BottomTrigger" + i.ToString("00")).GetComponent(typeof(BottomTrigger)));
 			label.text = "x" + (Globals.GetPotMultiplier(trigger.type) * multiplier);
 		}
 	}
@@ -129,7 +129,7 @@ public class CueManager : MonoBehaviour
 		int idxPrize = UnityBuiltins.parseInt(objList[0].ToString());
 		float blinkTime = UnityBuiltins.parseFloat(objList[1].ToString());
 		float finishTime = UnityBuiltins.parseFloat(objList[2].ToString());
-		GameObject[] blinkList = ((PrizeTexts)this.bottomPrizes.GetComponent<PrizeTexts>()).GetTextArray(idxPrize);
+		GameObject[] blinkList = this.bottomPrizes.GetComponent<PrizeTexts>().GetTextArray(idxPrize);
 		// Each pass toggles the colour and spends one interval. An interval of 0.1 over 2 seconds
 		// gives 20 toggles. A non-positive interval ends after one pass.
 		while (!(finishTime <= 0) && !object.ReferenceEquals(blinkList, null))
@@ -166,7 +166,7 @@ public class CueManager : MonoBehaviour
 	/// are left alone; the others get colorOn when value is true.
 	/// </summary>
 	public void PrizesOnOff(bool value) {
-		((MonoBehaviour)this).StopCoroutine("PrizeBlinkUpdate");
+		this.StopCoroutine("PrizeBlinkUpdate");
 		TextMesh textMesh = null;
 		Attributes_Label label = null;
 		Transform prize = null;
@@ -178,8 +178,8 @@ public class CueManager : MonoBehaviour
 				object obj = enumerator.Current;
 				prize = (obj as Transform);
 				UnityRuntimeServices.Update(enumerator, obj);
-				textMesh = (TextMesh)(((Component)prize).GetComponent<TextMesh>());
-				label = (Attributes_Label)(((Component)prize).GetComponent<Attributes_Label>());
+				textMesh = prize.GetComponent<TextMesh>();
+				label = prize.GetComponent<Attributes_Label>();
 				if (textMesh != null)
 				{
 				}
@@ -208,26 +208,26 @@ public class CueManager : MonoBehaviour
 		prizeTransform = this.bottomPrizes.Find("Text_03A");
 		if (prizeTransform != null)
 		{
-			label = (Attributes_Label)(((Component)prizeTransform).GetComponent(typeof(Attributes_Label)));
-			((Component)label).gameObject.active = !doShow;
+			label = (Attributes_Label)(prizeTransform.GetComponent(typeof(Attributes_Label)));
+			label.gameObject.active = !doShow;
 		}
 		prizeTransform = this.bottomPrizes.Find("Text_03B");
 		if (prizeTransform != null)
 		{
-			label = (Attributes_Label)(((Component)prizeTransform).GetComponent(typeof(Attributes_Label)));
-			((Component)label).gameObject.active = !doShow;
+			label = (Attributes_Label)(prizeTransform.GetComponent(typeof(Attributes_Label)));
+			label.gameObject.active = !doShow;
 		}
 		prizeTransform = this.bottomPrizes.Find("TextPot_03");
 		if (prizeTransform != null)
 		{
-			label = (Attributes_Label)(((Component)prizeTransform).GetComponent(typeof(Attributes_Label)));
-			((Component)label).gameObject.active = doShow;
+			label = (Attributes_Label)(prizeTransform.GetComponent(typeof(Attributes_Label)));
+			label.gameObject.active = doShow;
 		}
 		prizeTransform = this.bottomPrizes.Find("Text_03");
 		if (prizeTransform != null)
 		{
-			label = (Attributes_Label)(((Component)prizeTransform).GetComponent(typeof(Attributes_Label)));
-			((Component)label).gameObject.active = doShow;
+			label = (Attributes_Label)(prizeTransform.GetComponent(typeof(Attributes_Label)));
+			label.gameObject.active = doShow;
 		}
 	}
 	public void Main()

@@ -14,10 +14,10 @@ public class FlagPinAtCollision : MonoBehaviour
 	private Globals myGlobals = null;
 	public void Start()
 	{
-		if ((bool)(GameObject.Find("GameManager")))
+		if (GameObject.Find("GameManager"))
 			this.objBallManager = (BallManager)(GameObject.Find("GameManager").GetComponent("BallManager"));
-		this.objPin = (ObjPin)((Component)this.gameObject.transform).GetComponent(typeof(ObjPin));
-		if ((bool)(GameObject.Find("Globals")))
+		this.objPin = (ObjPin)this.gameObject.transform.GetComponent(typeof(ObjPin));
+		if (GameObject.Find("Globals"))
 			this.myGlobals = (Globals)(GameObject.Find("Globals").GetComponent("Globals"));
 	}
 	/// <summary>
@@ -27,7 +27,7 @@ public class FlagPinAtCollision : MonoBehaviour
 	public void OnCollisionEnter(Collision collision)
 	{
 		if (this.objBallManager == null) return;
-		if (((Component)collision.transform).CompareTag("Ball"))
+		if (collision.transform.CompareTag("Ball"))
 		{
 			int score = 0;
 			bool firstHit = false;
@@ -37,7 +37,7 @@ public class FlagPinAtCollision : MonoBehaviour
 				if (!this.objPin.getHit())
 				{
 					firstHit = true;
-					((Component)this.gameObject.transform).tag = "RemoveAtTheRoundEnd";
+					this.gameObject.transform.tag = "RemoveAtTheRoundEnd";
 					this.objPin.setHit(true);
 				switch (this.objPin.pinType)
 					{
@@ -96,7 +96,7 @@ public class FlagPinAtCollision : MonoBehaviour
 				}
 				if (Globals.scoreForEveryHit != 0)
 					this.objBallManager.AddToPot(Globals.scoreForEveryHit);
-				FlagPinAtCollision.lastPin = ((Component)this.objPin).gameObject;
+				FlagPinAtCollision.lastPin = this.objPin.gameObject;
 			}
 		}
 	}
@@ -107,9 +107,9 @@ public class FlagPinAtCollision : MonoBehaviour
 	public void OnCollisionStay(Collision collision)
 	{
 		if (this.objBallManager == null) return;
-		if (((Component)collision.transform).CompareTag("Ball"))
+		if (collision.transform.CompareTag("Ball"))
 		{
-			if (((Component)this.transform).CompareTag("RemoveAtTheRoundEnd"))
+			if (this.transform.CompareTag("RemoveAtTheRoundEnd"))
 			{
 				if (this.lastCollider == collision.gameObject)
 				{
@@ -139,7 +139,7 @@ public class FlagPinAtCollision : MonoBehaviour
 			this.collisionCount = 0;
 			this.lastCollider = null;
 		}
-		if (((Component)collision.transform).CompareTag("Ball") && ((Component)this.transform).CompareTag("RemoveAtTheRoundEnd"))
+		if (collision.transform.CompareTag("Ball") && this.transform.CompareTag("RemoveAtTheRoundEnd"))
 		{
 			// A squared speed of 0.01 means a relative speed under 0.1.
 			if (collision.relativeVelocity.sqrMagnitude < 0.01f)

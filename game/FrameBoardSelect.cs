@@ -43,7 +43,7 @@ public class FrameBoardSelect : MonoBehaviour
 		}
 		int colCount = cols;
 		int rowCount = rows;
-		if (!(bool)GameObject.Find("Globals") || buttonBoard == null)
+		if (!GameObject.Find("Globals") || buttonBoard == null)
 		{
 			return;
 		}

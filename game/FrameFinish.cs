@@ -24,7 +24,7 @@ public class FrameFinish : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool)GameObject.Find("GameManager"))
+		if (GameObject.Find("GameManager"))
 		{
 			objBallManager = (BallManager)GameObject.Find("GameManager").GetComponent(typeof(BallManager));
 		}

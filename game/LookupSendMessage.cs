@@ -47,12 +47,12 @@ public class LookupSendMessage {
 			getReceiverList = GameObject.FindGameObjectsWithTag ( receiverLookup );
 			
 			foreach ( GameObject getReceiver in getReceiverList ) {
-				getReceiverGameObject = getReceiver as GameObject;
+				getReceiverGameObject = getReceiver;
 				getReceiverGameObject.SendMessage ( messageToSend, value, options );
 			}
 		} else if ( receiverLookupType == LookupSendMessageReceiverType.Type  ) {
 			object[] getReceiverList = UnityEngine.Object.FindObjectsOfType(
-				BaboonUtils.GetType( receiverLookup ) ) as object[];
+				BaboonUtils.GetType( receiverLookup ) );
 			foreach ( object getReceiver in getReceiverList ) {
 				// Components send the message to their own GameObject; plain GameObjects found by
 				// type are handled in the else branch.

@@ -47,7 +47,7 @@ public class MessageBar : MonoBehaviour
     public virtual void Start()
     {
         if (null != GameObject.Find("GameManager"))
-            objBallManager = GameObject.Find("GameManager").GetComponent<BallManager>() as BallManager;
+            objBallManager = GameObject.Find("GameManager").GetComponent<BallManager>();
 		
 		SetCycle(currentCycle);
     }

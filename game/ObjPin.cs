@@ -50,7 +50,7 @@ public class ObjPin : MonoBehaviour {
         //(hopefully not slowing down the game since it's done once only)
         // A kinematic body without gravity lets scripts move the pin while physics still sees it
         // as moving.
-        if(isMovable && (gameObject.GetComponent<Rigidbody>() == (Rigidbody)null)) {
+        if(isMovable && (gameObject.GetComponent<Rigidbody>() == null)) {
             Rigidbody rb = null;
             rb = (Rigidbody)gameObject.AddComponent(typeof(Rigidbody));
 
@@ -151,7 +151,7 @@ public class ObjPin : MonoBehaviour {
         Transform ts = gameObject.transform.Find("shadow/PlaneBack");
         if (ts != null) {
             //it's transition from pin non-ghost to ghost
-            ((Renderer)ts.gameObject.GetComponent(typeof(Renderer)) as Renderer).enabled = false;
+            ((Renderer)ts.gameObject.GetComponent(typeof(Renderer))).enabled = false;
         }
         
         gameObject.transform.Translate(0, 0, 0.65f);

@@ -42,15 +42,15 @@ public class PageNavigation : MonoBehaviour
 	{
 		// With fewer than two pages nothing is shown or hidden and no auto-advance timer is
 		// started.
-		if (((System.Array)pages).Length < 2) {
+		if (pages.Length < 2) {
 			return;
 		}
 		// Out-of-range pages wrap to the other end when cycling, otherwise they stick at the first
 		// or last page.
-		if (pageNum < 0 || pageNum >= ((System.Array)pages).Length) {
+		if (pageNum < 0 || pageNum >= pages.Length) {
 			if (cyclePages) {
 				if (pageNum < 0) {
-					currentPage = ((System.Array)pages).Length - 1;
+					currentPage = pages.Length - 1;
 				} else {
 					currentPage = 0;
 				}
@@ -58,7 +58,7 @@ public class PageNavigation : MonoBehaviour
 				if (pageNum < 0) {
 					currentPage = 0;
 				} else {
-					currentPage = ((System.Array)pages).Length - 1;
+					currentPage = pages.Length - 1;
 				}
 			}
 		} else {
@@ -74,7 +74,7 @@ public class PageNavigation : MonoBehaviour
 					cmdNext.SetActiveRecursively (true);
 				}
 			} else {
-				if (currentPage == ((System.Array)pages).Length - 1) {
+				if (currentPage == pages.Length - 1) {
 					if (cmdNext != null) {
 						cmdNext.SetActiveRecursively (false);
 					}
@@ -95,7 +95,7 @@ public class PageNavigation : MonoBehaviour
 		float tmpXPosition;
 		Vector3 tmpUntouchablePagePos;
 		Vector3 tmpPage0Pos;
-		for (tmpPage = 0; tmpPage < ((System.Array)pages).Length; tmpPage++) {
+		for (tmpPage = 0; tmpPage < pages.Length; tmpPage++) {
 			// Pages are either deactivated or parked at x = 200, so the current page is the only
 			// one visible at x = 0.
 			if (disableEnablePages) {

@@ -38,8 +38,8 @@ public class PinsMakeRect : MonoBehaviour
 
 			// numCols and numRows must be non-zero. Cell size is size divided by the count, so a
 			// width of 4 across 4 columns gives 1 unit per pin.
-			float disX = (float)size.x/numCols;
-			float disY = (float)size.y/numRows;
+			float disX = size.x/numCols;
+			float disY = size.y/numRows;
 
             int nIdx = 0;
 			for (int i = 0; i < numRows; i++)
@@ -90,8 +90,8 @@ public class PinsMakeRect : MonoBehaviour
 		
         public virtual void Start()
         {
-			float disX = (float)size.x/numCols;
-			float disY = (float)size.y/numRows;
+			float disX = size.x/numCols;
+			float disY = size.y/numRows;
             GameObject newObj = null;
 			int idx = 0;
             int posIdx = 0;

@@ -17,7 +17,7 @@ public class SetupBoardSelect : MonoBehaviour
 	public virtual void Start ()
 	{
 		// Without the Globals object there is no saved progress, so no frames are built.
-		if (!((Object)GameObject.Find ("Globals"))) {
+		if (!GameObject.Find ("Globals")) {
 			return;
 		}
 		if (frameBoardSelect == null) {

@@ -18,7 +18,7 @@ public class SetupSelectMenu : MonoBehaviour
 	}
 	public virtual void Start ()
 	{
-		if (!((Object)GameObject.Find ("Globals"))) {
+		if (!GameObject.Find ("Globals")) {
 			return;
 		}
 		if (framePrefab == null) {

@@ -22,7 +22,7 @@ public class StatsFill : MonoBehaviour
 		// Ocultamos los checkbox del nivel hasta que no esté desbloqueado
 		BaboonUtils.SetLayer (radioButtons [0].transform.parent.gameObject, "Default");
 		ClassBoardExtraStats getExtraStats = null;
-		for (int idxLevel = 0; idxLevel < ((System.Array)radioButtons).Length; idxLevel++) {
+		for (int idxLevel = 0; idxLevel < radioButtons.Length; idxLevel++) {
 			// coged los ultimos datos del ultimo tablero del nivel 
 			getExtraStats = Globals.GetBoardExtraStats (idxLevel, Globals.GetLevelBoardsCount (idxLevel) - 1);
 			// A level's button stays visible if its last board has been won or it is the level
@@ -33,7 +33,7 @@ public class StatsFill : MonoBehaviour
 				radioButtons [idxLevel].gameObject.SetActiveRecursively (true);
 			}
 		}
-		if (((System.Array)radioButtons).Length > 0) {
+		if (radioButtons.Length > 0) {
 			radioButtons [0].transform.parent.SendMessage ("Reposition", SendMessageOptions.DontRequireReceiver);
 			// wait one frame, because some of table's children may update their positions
 			// in their Start() functions, and we don't want to lose that offset

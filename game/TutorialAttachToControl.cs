@@ -70,12 +70,12 @@ public class TutorialAttachToControl : MonoBehaviour
 			int idxControl;
 			// save old parent only the first time
 			if (!alreadySavedOldParent) {
-				oldParent = new GameObject[((System.Array)attachList).Length];
-				oldPosition = new Vector3[((System.Array)attachList).Length];
+				oldParent = new GameObject[attachList.Length];
+				oldPosition = new Vector3[attachList.Length];
 				alreadySavedOldParent = true;
 			}
 			// attach the indicated objects
-			for (idxControl = 0; idxControl < ((System.Array)attachList).Length; idxControl++) {
+			for (idxControl = 0; idxControl < attachList.Length; idxControl++) {
 				if (attachList [idxControl].resetPosition) {
 					// An object already under the control counts as attached, so repeated attaches
 					// do not overwrite the saved parent.
@@ -99,9 +99,9 @@ public class TutorialAttachToControl : MonoBehaviour
 	public virtual void DoDetach ()
 	{
 		// detach the indicated objects
-		if (!RuntimeServices.EqualityOperator (oldParent, null) && ((System.Array)oldParent).Length > 0) {
+		if (!RuntimeServices.EqualityOperator (oldParent, null) && oldParent.Length > 0) {
 			int idxControl;
-			for (idxControl = 0; idxControl < ((System.Array)attachList).Length; idxControl++) {
+			for (idxControl = 0; idxControl < attachList.Length; idxControl++) {
 				// reset the position of the objects to be restored
 				if (attachList [idxControl].resetPosition) {
 					if (oldParent [idxControl] != null && attachList [idxControl].control != null && oldParent [idxControl] != attachList [idxControl].control.transform.parent) {

@@ -14,7 +14,7 @@ public class TutorialDoWaitForEndRound : MonoBehaviour
 	}
 	public virtual void Start ()
 	{
-		if ((bool)(GameObject.Find ("GameManager"))) {
+		if (GameObject.Find ("GameManager")) {
 			objBallManager = (BallManager)(GameObject.Find ("GameManager").GetComponent (typeof(BallManager)));
 		}
 	}
@@ -49,7 +49,7 @@ public class TutorialDoWaitForEndRound : MonoBehaviour
 	public virtual void DoSendMessage ()
 	{
 		// With no targets set the message goes to this object itself.
-		if (((System.Array)messageTarget).Length > 0) {
+		if (messageTarget.Length > 0) {
 			foreach (GameObject item in messageTarget) {
 				item.SendMessage (message, SendMessageOptions.DontRequireReceiver);
 			}
