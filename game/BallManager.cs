@@ -901,12 +901,12 @@ public class BallManager : MonoBehaviour
     {
         // The board is finished when no rounds are left, counting extra rounds, or when the level
         // is done.
-        bool t = numRounds+numRoundsExtra <= 0;
-        if (!t)
+        bool finished = numRounds+numRoundsExtra <= 0;
+        if (!finished)
         {
-            t = levelFinished;
+            finished = levelFinished;
         }
-        return t;
+        return finished;
     }
     public virtual bool  IsShowingScores()
     {

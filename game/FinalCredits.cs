@@ -88,9 +88,9 @@ public class FinalCredits : MonoBehaviour
 			position.x = 100f;
 			credits[i].transform.position = position;
 		}
-		Vector3 position2 = credits[currentCredit].transform.position;
-		position2.x = 0f;
-		credits[currentCredit].transform.position = position2;
+		Vector3 shownPosition = credits[currentCredit].transform.position;
+		shownPosition.x = 0f;
+		credits[currentCredit].transform.position = shownPosition;
 		if (autoPlayCreditsTime > 0f)
 		{
 			// Clears any pending call so only one timer chain runs at a time.
@@ -126,9 +126,9 @@ public class FinalCredits : MonoBehaviour
 			position.x = 0f;
 			credit.transform.position = position;
 			yield return new WaitForSeconds(timeCreditsFrame);
-			Vector3 position2 = credit.transform.position;
-			position2.x = 100f;
-			credit.transform.position = position2;
+			Vector3 hiddenPosition = credit.transform.position;
+			hiddenPosition.x = 100f;
+			credit.transform.position = hiddenPosition;
 			idx++;
 		}
 		isPlayingCredits = false;

@@ -74,35 +74,35 @@ public class FrameBoardSelect : MonoBehaviour
 					RepositionScroll();
 					return;
 				}
-				ButtonBoard buttonBoard = UnityEngine.Object.Instantiate(this.buttonBoard) as ButtonBoard;
-				buttonBoard.transform.parent = base.transform;
-				buttonBoard.transform.localEulerAngles = Vector3.zero;
+				ButtonBoard newButtonBoard = UnityEngine.Object.Instantiate(this.buttonBoard) as ButtonBoard;
+				newButtonBoard.transform.parent = base.transform;
+				newButtonBoard.transform.localEulerAngles = Vector3.zero;
 				if (colCount > 1)
 				{
 					// With several columns they span -width/2..width/2, e.g. width 12 and 3
 					// columns gives x = -6, 0, 6; rows use a fixed 5.25 step here.
-					buttonBoard.transform.localPosition = new Vector3(width / (float)(colCount - 1) * (float)col - width / 2f, (float)(-i) * 5.25f - 5.25f, 0f);
+					newButtonBoard.transform.localPosition = new Vector3(width / (float)(colCount - 1) * (float)col - width / 2f, (float)(-i) * 5.25f - 5.25f, 0f);
 				}
 				else
 				{
-					buttonBoard.transform.localPosition = new Vector3(0f, (float)(-i) * (height + gapHeight), 0f) + offset;
+					newButtonBoard.transform.localPosition = new Vector3(0f, (float)(-i) * (height + gapHeight), 0f) + offset;
 				}
-				buttonBoard.SetBoardNum(col + i * colCount + boardStart);
+				newButtonBoard.SetBoardNum(col + i * colCount + boardStart);
 				if (Globals.IsBoardUnlocked(Globals.GetSelectedLevel(), col + i * colCount + boardStart))
 				{
-					buttonBoard.SetLocked(false);
-					buttonBoard.SetScore(Globals.GetBoardHighScore(Globals.GetSelectedLevel(), col + i * colCount + boardStart));
-					buttonBoard.SetDoLoad(true);
+					newButtonBoard.SetLocked(false);
+					newButtonBoard.SetScore(Globals.GetBoardHighScore(Globals.GetSelectedLevel(), col + i * colCount + boardStart));
+					newButtonBoard.SetDoLoad(true);
 				}
 				else
 				{
-					buttonBoard.SetLocked(true);
+					newButtonBoard.SetLocked(true);
 				}
-				buttonBoard.SetTutorial(Globals.IsBoardTutorial(Globals.GetSelectedLevel(), col + i * colCount + boardStart));
-				buttonBoard.SetRounds(Globals.GetBoardLowBallsUsed(Globals.GetSelectedLevel(), col + i * colCount + boardStart), Globals.GetBoardHighBallsUsed(Globals.GetSelectedLevel(), col + i * colCount + boardStart));
-				buttonBoard.SetPercent((float)Globals.GetBoardHighPercent(Globals.GetSelectedLevel(), col + i * colCount + boardStart));
+				newButtonBoard.SetTutorial(Globals.IsBoardTutorial(Globals.GetSelectedLevel(), col + i * colCount + boardStart));
+				newButtonBoard.SetRounds(Globals.GetBoardLowBallsUsed(Globals.GetSelectedLevel(), col + i * colCount + boardStart), Globals.GetBoardHighBallsUsed(Globals.GetSelectedLevel(), col + i * colCount + boardStart));
+				newButtonBoard.SetPercent((float)Globals.GetBoardHighPercent(Globals.GetSelectedLevel(), col + i * colCount + boardStart));
 				// Focus goes to the first unlocked board with score 0.
-				if (buttonBoard.GetScore() == 0 && !buttonBoard.GetSetLocked() && idxBoardToFocus == -1)
+				if (newButtonBoard.GetScore() == 0 && !newButtonBoard.GetSetLocked() && idxBoardToFocus == -1)
 				{
 					idxBoardToFocus = col + i * colCount + boardStart;
 				}

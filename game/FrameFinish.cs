@@ -34,11 +34,11 @@ public class FrameFinish : MonoBehaviour
 	public virtual void ProcessMessage(string strMessage)
 	{
 		int i = 0;
-		GameObject[] array = messageReceivers;
-		for (int length = array.Length; i < length; i++)
+		GameObject[] receivers = messageReceivers;
+		for (int length = receivers.Length; i < length; i++)
 		{
 			// Receivers get the message with an "_FrameFinish" suffix, e.g. "OnClose_FrameFinish".
-			array[i].SendMessage(strMessage + "_FrameFinish", SendMessageOptions.DontRequireReceiver);
+			receivers[i].SendMessage(strMessage + "_FrameFinish", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -81,10 +81,10 @@ public class FrameFinish : MonoBehaviour
 		if (show)
 		{
 			int j = 0;
-			Component[] componentsInChildren2 = transform.GetComponentsInChildren(typeof(ObjPin), true);
-			for (int length2 = componentsInChildren2.Length; j < length2; j++)
+			Component[] pinComponents = transform.GetComponentsInChildren(typeof(ObjPin), true);
+			for (int length = pinComponents.Length; j < length; j++)
 			{
-				((ObjPin)componentsInChildren2[j]).updateType();
+				((ObjPin)pinComponents[j]).updateType();
 			}
 			waitingForClose = false;
 		}
@@ -147,16 +147,16 @@ public class FrameFinish : MonoBehaviour
 			MakeScreen(score, stars);
 			// Pause layout: hides advance, the final title, the record label and the medal; shows
 			// back-to-game.
-			Transform transform = base.transform.Find("cmdAdvance");
-			transform.gameObject.SetActiveRecursively(false);
-			transform = base.transform.Find("cmdBackToGame");
-			transform.gameObject.SetActiveRecursively(true);
-			transform = base.transform.Find("Labels/lblTitleFinal");
-			transform.gameObject.SetActiveRecursively(false);
-			transform = base.transform.Find("Labels/lblTotalNewRecord");
-			transform.gameObject.SetActiveRecursively(false);
-			transform = base.transform.Find("medal");
-			transform.gameObject.SetActiveRecursively(false);
+			Transform child = base.transform.Find("cmdAdvance");
+			child.gameObject.SetActiveRecursively(false);
+			child = base.transform.Find("cmdBackToGame");
+			child.gameObject.SetActiveRecursively(true);
+			child = base.transform.Find("Labels/lblTitleFinal");
+			child.gameObject.SetActiveRecursively(false);
+			child = base.transform.Find("Labels/lblTotalNewRecord");
+			child.gameObject.SetActiveRecursively(false);
+			child = base.transform.Find("medal");
+			child.gameObject.SetActiveRecursively(false);
 		}
 	}
 
@@ -169,45 +169,45 @@ public class FrameFinish : MonoBehaviour
 			prevScreenCanDarken = Globals.GetAppScreenCanDarken();
 			Globals.SetAppScreenCanDarken(true);
 			MakeScreen(score, stars);
-			Transform transform = null;
-			transform = base.transform.Find("cmdBackToGame");
-			transform.gameObject.SetActiveRecursively(false);
-			transform = base.transform.Find("cmdClose");
-			transform.gameObject.SetActiveRecursively(false);
-			transform = base.transform.Find("Labels/lblTitlePause");
-			transform.gameObject.SetActiveRecursively(false);
+			Transform child = null;
+			child = base.transform.Find("cmdBackToGame");
+			child.gameObject.SetActiveRecursively(false);
+			child = base.transform.Find("cmdClose");
+			child.gameObject.SetActiveRecursively(false);
+			child = base.transform.Find("Labels/lblTitlePause");
+			child.gameObject.SetActiveRecursively(false);
 			// Board cleared only when every pin of type 2 (target) is hit; only then are stats
 			// saved and the next board unlocked.
 			if (Globals.selectedBoardHittedPins[(int)tPinType.Target] == Globals.selectedBoardMaxPins[(int)tPinType.Target])
 			{
-				transform = base.transform.Find("Labels/lblTotalNewRecord");
+				child = base.transform.Find("Labels/lblTotalNewRecord");
 				if (Globals.IsLevelInfoInitialized() && !Globals.IsSelectedBoardTutorial())
 				{
 					// The record check runs before SetCurrentBoardStats so it compares against the
 					// old high score.
-					transform.gameObject.SetActiveRecursively(score > Globals.GetSelectedBoardHighScore());
+					child.gameObject.SetActiveRecursively(score > Globals.GetSelectedBoardHighScore());
 				}
 				else
 				{
-					transform.gameObject.SetActiveRecursively(false);
+					child.gameObject.SetActiveRecursively(false);
 				}
 				Globals.SetCurrentBoardStats(score, ballsUsed, stars);
 				Globals.SaveCurrentBoardStats();
 				Globals.SaveCurrentBoardExtraStats();
 				Globals.UnlockNextBoard(false);
-				transform = base.transform.Find("cmdAdvance");
-				transform.gameObject.SetActiveRecursively(true);
-				transform = base.transform.Find("medal");
-				transform.gameObject.SetActiveRecursively(true);
+				child = base.transform.Find("cmdAdvance");
+				child.gameObject.SetActiveRecursively(true);
+				child = base.transform.Find("medal");
+				child.gameObject.SetActiveRecursively(true);
 			}
 			else
 			{
-				transform = base.transform.Find("Labels/lblTotalNewRecord");
-				transform.gameObject.SetActiveRecursively(false);
-				transform = base.transform.Find("cmdAdvance");
-				transform.gameObject.SetActiveRecursively(false);
-				transform = base.transform.Find("medal");
-				transform.gameObject.SetActiveRecursively(false);
+				child = base.transform.Find("Labels/lblTotalNewRecord");
+				child.gameObject.SetActiveRecursively(false);
+				child = base.transform.Find("cmdAdvance");
+				child.gameObject.SetActiveRecursively(false);
+				child = base.transform.Find("medal");
+				child.gameObject.SetActiveRecursively(false);
 				// Extra stats are saved even when the board is not cleared.
 				Globals.SaveCurrentBoardExtraStats();
 			}
@@ -288,10 +288,10 @@ public class FrameFinish : MonoBehaviour
 			}
 		}
 		int j = 0;
-		Component[] componentsInChildren2 = transform.GetComponentsInChildren(typeof(ObjPin), true);
-		for (length = componentsInChildren2.Length; j < length; j++)
+		Component[] pinComponents = transform.GetComponentsInChildren(typeof(ObjPin), true);
+		for (length = pinComponents.Length; j < length; j++)
 		{
-			((ObjPin)componentsInChildren2[j]).updateType();
+			((ObjPin)pinComponents[j]).updateType();
 		}
 		Transform disabled = base.transform.Find("_Disabled");
 		if (disabled != null)

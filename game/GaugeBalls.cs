@@ -35,9 +35,9 @@ public class GaugeBalls : MonoBehaviour
 				// The new y scale is the x scale times the ball count, so a square unit of 0.5
 				// with 4 balls gives y = 2; the texture repeats once per ball.
 				var val = gaugeBalls.transform.localScale.x * realBalls;
-				var pos = gaugeBalls.transform.localScale;
-				pos.y = val;
-				gaugeBalls.transform.localScale = pos;
+				var scale = gaugeBalls.transform.localScale;
+				scale.y = val;
+				gaugeBalls.transform.localScale = scale;
 				gaugeBalls.renderer.material.mainTextureScale = new Vector2 (1, realBalls);
 			}
 			

@@ -583,8 +583,8 @@ public class Globals : MonoBehaviour
         // Slot 0 is left out of both sums. For example, 12 of 16 pins hit gives (int)(0.75 * 100)
         // = 75.
         float amtPinTotal = selectedBoardMaxPins[(int)tPinType.Target] + selectedBoardMaxPins[(int)tPinType.Multiplier] + selectedBoardMaxPins[(int)tPinType.Bonus] + selectedBoardMaxPins[(int)tPinType.Special] + selectedBoardMaxPins[(int)tPinType.Common];
-        float amtPinToHit = selectedBoardHittedPins[(int)tPinType.Target] + selectedBoardHittedPins[(int)tPinType.Multiplier] + selectedBoardHittedPins[(int)tPinType.Bonus] + selectedBoardHittedPins[(int)tPinType.Special] + selectedBoardHittedPins[(int)tPinType.Common];
-        int percent = (int)(amtPinToHit / amtPinTotal * 100);
+        float amtPinHit = selectedBoardHittedPins[(int)tPinType.Target] + selectedBoardHittedPins[(int)tPinType.Multiplier] + selectedBoardHittedPins[(int)tPinType.Bonus] + selectedBoardHittedPins[(int)tPinType.Special] + selectedBoardHittedPins[(int)tPinType.Common];
+        int percent = (int)(amtPinHit / amtPinTotal * 100);
 
         if (percent < boardsInfo[idxBoardAsOnedimensional].lowPercent || boardsInfo[idxBoardAsOnedimensional].lowPercent == 0)
             boardsInfo[idxBoardAsOnedimensional].lowPercent = percent;

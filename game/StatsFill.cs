@@ -62,11 +62,11 @@ public class StatsFill : MonoBehaviour
 		ClassBoardExtraStats currentLevelStats = null;
 		ClassBoardExtraStats sumLevelStats = new ClassBoardExtraStats ();
 		int tmpLevel = selectedLevel;
-		int keyNum = 0;
-		for (keyNum = 0; keyNum < Globals.GetLevelBoardsCount (tmpLevel); keyNum++) {
+		int idxBoard = 0;
+		for (idxBoard = 0; idxBoard < Globals.GetLevelBoardsCount (tmpLevel); idxBoard++) {
 			// Locked boards are left out of the level totals.
-			if (Globals.IsBoardUnlocked (tmpLevel, keyNum)) {
-				currentLevelStats = Globals.GetBoardExtraStats (tmpLevel, keyNum);
+			if (Globals.IsBoardUnlocked (tmpLevel, idxBoard)) {
+				currentLevelStats = Globals.GetBoardExtraStats (tmpLevel, idxBoard);
 				sumLevelStats = SumExtraStats (sumLevelStats, currentLevelStats);
 			}
 		}
@@ -125,9 +125,9 @@ public class StatsFill : MonoBehaviour
 	public virtual StatsDataField CreateField (int id, string locKey, int value)
 	{
 		StatsDataField tmpStatsDataField = null;
-		GameObject tmpTextMesh = GameObject.Find (id.ToString ("00") + ".DataField");
-		if (tmpTextMesh != null) {
-			tmpStatsDataField = tmpTextMesh.GetComponent ("StatsDataField") as StatsDataField;
+		GameObject tmpFieldObject = GameObject.Find (id.ToString ("00") + ".DataField");
+		if (tmpFieldObject != null) {
+			tmpStatsDataField = tmpFieldObject.GetComponent ("StatsDataField") as StatsDataField;
 		}
 		if (tmpStatsDataField == null) {
 			tmpStatsDataField = (StatsDataField)(Object.Instantiate (dataFieldTemplate, Vector3.zero, Quaternion.identity));
@@ -144,9 +144,9 @@ public class StatsFill : MonoBehaviour
 	public virtual StatsDataField CreateField (int id, string locKey, float value)
 	{
 		StatsDataField tmpStatsDataField = null;
-		GameObject tmpTextMesh = GameObject.Find (id.ToString ("00") + ".DataField");
-		if (tmpTextMesh != null) {
-			tmpStatsDataField = tmpTextMesh.GetComponent ("StatsDataField") as StatsDataField;
+		GameObject tmpFieldObject = GameObject.Find (id.ToString ("00") + ".DataField");
+		if (tmpFieldObject != null) {
+			tmpStatsDataField = tmpFieldObject.GetComponent ("StatsDataField") as StatsDataField;
 		}
 		if (tmpStatsDataField == null) {
 			tmpStatsDataField = (StatsDataField)(Object.Instantiate (dataFieldTemplate, Vector3.zero, Quaternion.identity));
