@@ -19,7 +19,7 @@ public class MeshUVAdjust : MonoBehaviour
 
 		if (baseUVs == null)
 			baseUVs = mesh.uv;
-		Vector2[] uvs = mesh.uv;
+		Vector2[] uvs = new Vector2[baseUVs.Length];
 
 		for (int i = 0; i < uvs.Length; i++)
 		{
